@@ -1,0 +1,411 @@
+using RenraRix.Multilang;
+
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace RenraRix
+{
+    public partial class MainForm : BaseForm
+    {
+        #region Constructor
+        public MainForm()
+        {
+            u = new NotchThresholdSettings.j();
+            communication = new Communication();
+            cmdLine = new CommandLineVars();
+            tabPagesList = new TabPagesList();
+
+            strPrinterName = Ⴅ(null, 7, 887126415);
+            strDriverName = Ⴅ(null, 2, 887126410);
+            strPort = Ⴅ(null, 1, 887126409);
+            strDriverVersion = Ⴅ(null, 0, 887126408);
+
+            thisForm = this;
+
+            global::ManagePrinters.OSManager.GetSystemVersion();
+
+            BaseCheckBox.Ⴍ<string, Control>(this, Re6Cache.Current.GetTextElement(Ⴅ(null, 2, 887126862)), 765, 645);
+
+            InitializeComponent();
+
+            this.DoubleBuffered = true;
+
+            /* Initialize command line parameters of the current class */
+            ManageCommandLine.GestCommandLineParams(Environment.GetCommandLineArgs(), ref cmdLine);
+
+            /* Set log verbosity */
+            Log.BLogVerbosity = cmdLine.LogVerbosity;
+
+            /* Set form border style */
+            Properties.Resources.ႣႷ<Form>(this, FormBorderStyle.FixedSingle, 'Ĥ', 358);
+            this.StartPosition = FormStartPosition.CenterScreen;
+
+            /* Initialize wizard pages */
+            InitTabPages();
+            ShowTabPage(this.iCurrentTabID);
+        }
+        #endregion
+
+        #region Methods
+        private void DeinitEverything()
+        {
+        }
+        #endregion
+
+        #region Events
+        private void MainForm_Resize(object sender, EventArgs e)
+        {
+            BaseRadioButton.ႠႭ<Control>(this, 300, 'ċ');
+        }
+
+        private void MainForm_Load(object sender, EventArgs e)
+        {
+            IntPtr intPtr = GetSystemMenu(Handle, false);
+            InsertMenu(intPtr, 5, 0xc00, 0, string.Empty);
+            InsertMenu(intPtr, 6, MF_BYPOSITION, _AboutSysMenuID, Ⴅ(null, 2, 887126876));
+        }
+
+        protected override void WndProc(ref Message m)
+        {
+            if (m.Msg == WM_SYSCOMMAND)
+            {
+                int selection = (int)m.WParam;
+                if (selection == _AboutSysMenuID)
+                {
+                    Form about = new AboutBox();
+                    about.ShowDialog();
+                }
+            }
+
+            base.WndProc(ref m);
+        }
+
+        private void button_next_Click(object sender, EventArgs e)
+        {
+            /* If this page is the last, we have finished, exit the application */
+            if (tabPagesList.IsTheLast(tabCurrent.TabPageID) == true)
+            {
+                DeinitEverything();
+
+                /* Exit application */
+                BaseLabel.Ⴀ<Control>(this, 525, 'Ȏ');
+                BaseGroupBox.Ⴃ<Form>(this, 254, 245);
+
+                return;
+            }
+
+            /* Before presenting the next page, some things need to be done. The function takes
+             * care of this */
+            BeforeChangeTabPage(iCurrentTabID, Const.STEP_NEXT);
+
+            /* Increment and present */
+            iCurrentTabID += global::Const.STEP_NEXT;
+
+            ShowTabPage(iCurrentTabID);
+        }
+
+        private void button_back_Click(object sender, EventArgs e)
+        {
+            /* Before presenting the next page, some things need to be done. The function takes
+             * care of this */
+            BeforeChangeTabPage(iCurrentTabID, Const.STEP_PREV);
+
+            /* Increment and present */
+            iCurrentTabID += global::Const.STEP_PREV;
+
+            ShowTabPage(iCurrentTabID);
+        }
+
+        private void button_cancel_Click(object sender, EventArgs e)
+        {
+            /* Ask for confirmation */
+            DialogResult dlgResult = WaitForm.Ⴀ<string, IWin32Window, string>(this, Re6Cache.Current.GetTextElement(Properties.Resources.Ⴈ(1447734294, 4, 10)), Re6Cache.Current.GetTextElement(Ⴅ(null, 8, 887126852)), MessageBoxButtons.YesNo, MessageBoxIcon.Question, 954, 930);
+
+            if (dlgResult == System.Windows.Forms.DialogResult.Yes)
+            {
+                DeinitEverything();
+                BaseLabel.Ⴀ<Control>(this, 385, 'Ƃ');
+                Close();
+            }
+        }
+        #endregion
+
+        #region Custom Methods
+        private void InitTabPages()
+        {
+            /* Add pages to the tabpage list (no more TabPages.Add(tabPageX) !!!) */
+            tabPagesList.Add(Const.WIZARDSTEP.STEP_WELCOME, u.Ⴀ);
+            tabPagesList.Add(Const.WIZARDSTEP.STEP_PRNLIST, tabPage2);
+            tabPagesList.Add(Const.WIZARDSTEP.STEP_DRVINFO, tabPage3);
+            tabPagesList.Add(Const.WIZARDSTEP.STEP_DEVINFO, tabPage4);
+            tabPagesList.Add(Const.WIZARDSTEP.STEP_END, u.Ⴜ);
+        }
+
+        private void BeforeChangeTabPage(int iTabPage, int iDirection)
+        {
+            switch (tabCurrent.TabPageID)
+            {
+                case Const.WIZARDSTEP.STEP_DEVINFO:
+                    if (iDirection == global::Const.STEP_NEXT)
+                    {
+                        communication.OpenPrinter(strPrinterName, strPort);
+                        communication.SetNotchCurrentStatus(AboutBox.ႠႣ<CheckBox>(checkBox_notchenable, 621, 631));
+                        communication.SettingsBeforeEnd();
+                        communication.ClosePrinter();
+                    }
+                    break;
+            }
+        }
+
+        private void ShowTabPage(int iTabPage)
+        {
+            /* Frame */
+            tabCurrent = tabPagesList.GetTabPos(iTabPage);
+            tabControl_main.SelectedIndex = iTabPage;
+            tabControl_main.Region = new Region(new RectangleF(tabCurrent.TabPageObj.Left + 4, tabCurrent.TabPageObj.Top + 4, tabCurrent.TabPageObj.Width - 8, tabCurrent.TabPageObj.Height - 8));
+
+            if (tabPagesList.IsTheFirst(tabCurrent.TabPageID) == true)
+            {
+                BaseGroupBox.ႰႰ<Control>(button_back, false, 860, 854);
+            }
+            else
+            {
+                BaseGroupBox.ႰႰ<Control>(button_back, true, 244, 254);
+            }
+
+            if (tabPagesList.IsTheLast(tabCurrent.TabPageID) == true)
+            {
+                BaseGroupBox.ႰႰ<Control>(button_next, true, 131, 137);
+                BaseGroupBox.ႰႰ<Control>(button_back, false, 276, 287);
+                BaseGroupBox.ႰႰ<Control>(button_cancel, false, 474, 465);
+                button_next.Text = Re6Cache.Current.GetTextElement(ComPortUsb.Ⴃ(1086366065, 0, 4));
+            }
+            else
+            {
+                button_next.Enabled = true;
+            }
+
+            switch (tabCurrent.TabPageID)
+            {
+                case Const.WIZARDSTEP.STEP_PRNLIST:
+                    button_psel_Refresh_Click(null, null);
+                    break;
+                case Const.WIZARDSTEP.STEP_DRVINFO:
+                    RefreshDriverInfo();
+                    break;
+                case Const.WIZARDSTEP.STEP_DEVINFO:
+                    RefreshDeviceInfo();
+                    break;
+            }
+        }
+
+        #region Printer Selection Page
+        private void button_psel_Refresh_Click(object sender, System.EventArgs e)
+        {
+            RefreshPrintersComboBoxWithWaitForm();
+        }
+        #endregion
+
+        #region Printer Information Page
+        private void RefreshDriverInfo()
+        {
+            /* Printer name */
+            strPrinterName = WaitForm.ႷႰ(comboBox_psel_Printers, 715, 'ʤ').ToString();
+
+            strDriverName = Ⴅ(null, 0, 887126408);
+            strPort = Ⴅ(null, 6, 887126414);
+            strDriverVersion = Ⴅ(null, 5, 887126413);
+
+            /* Now create a wait form while querying the printer driver in background */
+            WaitOperation wo = new WaitOperation();
+            System.ComponentModel.BackgroundWorker bw = new System.ComponentModel.BackgroundWorker();
+            bw.DoWork += delegate(object snd, System.ComponentModel.DoWorkEventArgs ea)
+            {
+                ManagePrinters.GetPrinterDriverInfo(strPrinterName, ref strDriverName, ref strPort, ref strDriverVersion);
+            };
+
+            bw.RunWorkerCompleted += delegate
+            {
+                labelDriverName.Text = TextContainer.ႰႳ<int>(strDriverName , 756, 730);
+                labelPort.Text = SignatureOffsetCalibration.ႡႲ<string>(strPort, 333);
+                labelDriverVersion.Text = BaseListView.Ⴋ<int>(strDriverVersion, 0);
+            };
+
+            bw.RunWorkerAsync();
+
+            wo.Show(this);
+        }
+        #endregion
+
+        #region Device Information Page
+        private void RefreshDeviceInfo()
+        {
+            bool bError = false;
+            string strErrorMessage = Ⴅ(null, 4, 887126412);
+            string strModelName = Ⴅ(null, 4, 887126412);
+            string strPrinterFwRelease = Ⴅ(null, 7, 887126415);
+            Nullable<bool> bNotchStatus = null;
+
+            WaitOperation wo = new WaitOperation();
+            System.ComponentModel.BackgroundWorker bw = new System.ComponentModel.BackgroundWorker();
+
+            bw.DoWork += delegate(object snd, System.ComponentModel.DoWorkEventArgs ea)
+            {
+                try
+                {
+                    ManagePrinters.GetDeviceInformation(ref strModelName, ref strPrinterFwRelease, ref bNotchStatus);
+                }
+                catch (System.Exception exc)
+                {
+                    bError = true;
+                    strErrorMessage = exc.Message;
+                }
+            };
+
+            bw.RunWorkerCompleted += delegate
+            {
+                if (bError == true) { throw new SelnevelException(strErrorMessage); }
+
+                labelModelName.Text = TextContainer.ႫႭ<string>(strModelName, 14);
+                labelFwRelease.Text = TextContainer.ႩႥ<string>(strPrinterFwRelease, 2037484076); ;
+
+                /* Set notch values */
+                SetNotchValues(bNotchStatus);
+            };
+
+            bw.RunWorkerAsync();
+
+            wo.Show(this);
+        }
+
+        private void SetNotchValues(Nullable<bool> bValue)
+        {
+            bool bNotchEnabling = true;
+            if (bValue != null)
+            {
+                if ((bool)bValue)
+                {
+                    BaseGroupBox.ႰႰ<Control>(checkBox_notchenable, true, 359, 365);
+                    BaseButton.ႭႳ<CheckBox>(checkBox_notchenable, true, 90, 30);
+                }
+                else
+                {
+                    BaseGroupBox.ႰႰ<Control>(checkBox_notchenable, true, 271, 261);
+                    BaseButton.ႭႳ<CheckBox>(checkBox_notchenable, false, 585, 525);
+                    bNotchEnabling = false;
+                }
+            }
+            else
+            {
+                bNotchEnabling = false;
+                checkBox_notchenable.Enabled = false;
+            }
+
+            u.Ⴓ.Enabled = bNotchEnabling;
+            button_notchchar.Enabled = bNotchEnabling;
+        }
+
+        private void button_printerproperties_Click(object sender, System.EventArgs eargs)
+        {
+            /* Create a wait form while running the printer properties dialog in the backgroud */
+            WaitOperation wo = new WaitOperation();
+            System.ComponentModel.BackgroundWorker bw = new System.ComponentModel.BackgroundWorker();
+
+            string strErrorMessage = Ⴅ(null, 2, 887126410);
+
+            bw.DoWork += delegate(object snd, System.ComponentModel.DoWorkEventArgs ea)
+            {
+                Functions.RunPrinterPropertiesDialog(strPrinterName);
+            };
+
+            bw.RunWorkerCompleted += delegate
+            {
+            };
+
+            bw.RunWorkerAsync();
+
+            wo.Show(this);
+        }
+
+        private void button_printTP_Click(object sender, System.EventArgs eargs)
+        {
+            ManagePrinters.PrintImageToRollPage(strPrinterName, Properties.Resources.printtest);
+        }
+
+        private void button_notchchar_Click(object sender, System.EventArgs eargs)
+        {
+            bool bError = false;
+            string strErrorMessage = Ⴅ(null, 7, 887126415);
+ 
+            /* Create a wait form while running the noth test in the backgroud */
+            WaitOperation wo = new WaitOperation();
+            System.ComponentModel.BackgroundWorker bw = new System.ComponentModel.BackgroundWorker();
+
+            bw.DoWork += delegate(object snd, System.ComponentModel.DoWorkEventArgs ea)
+            {
+                try
+                {
+                    Log.LOGMSG("NotchThresholdSettings.button_notchchar_Click", Const.LogLevel.LOGLEVEL_INFO, "Deactivating notch detection and performing the notch test");
+                    communication.SetNotchCurrentStatus(false);
+                    communication.StartNotchTest();
+                }
+                catch (Exception exc)
+                {
+                    bError = true;
+                    strErrorMessage = exc.Message;
+                }
+            };
+
+            bw.RunWorkerCompleted += delegate
+            {
+                if (bError == true) { throw new SelnevelException(strErrorMessage); }
+            };
+
+            bw.RunWorkerAsync();
+
+            wo.Show(this);
+        }
+        #endregion
+
+#region Events
+        private void button_autosetting_Click(object sender, EventArgs eargs)
+        {
+            /* Create a wait form while running the noth test in the backgroud */
+            WaitOperation wo = new WaitOperation();
+            System.ComponentModel.BackgroundWorker bw = new System.ComponentModel.BackgroundWorker();
+            bool bError = false;
+            string strErrorMessage = Ⴅ(null, 5, 887126413);
+
+            bw.DoWork += delegate(object snd, System.ComponentModel.DoWorkEventArgs ea)
+            {
+                try
+                {
+                    communication.SetNotchCurrentStatus(false);
+                    communication.StartNotchTest();
+                }
+                catch (Exception exc)
+                {
+                    bError = true;
+                    strErrorMessage = exc.Message;
+                }
+            };
+
+            bw.RunWorkerCompleted += delegate
+            {
+                if (bError == true) { throw new SelnevelException(strErrorMessage); }
+            };
+
+            bw.RunWorkerAsync();
+
+            wo.Show(this);
+        }
+
+        private void checkBox_notchenable_CheckedChanged(object sender, EventArgs e)
+        {
+            SetNotchValues(AboutBox.ႠႣ<CheckBox>(checkBox_notchenable, 111, 117));
+        }
+#endregion
+#endregion
+    }
+}

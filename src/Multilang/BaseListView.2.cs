@@ -1,0 +1,28 @@
+using System.Windows.Forms;
+
+namespace RenraRix.Multilang
+{
+	public class BaseListView : ListView, ITranslatable
+	{
+		public BaseListView()
+		{
+		}
+
+		public bool Translatable
+		{
+			get
+			{
+				return this.translatable;
+			}
+			set
+			{
+				this.translatable = value;
+			}
+		}
+
+		/// <summary>
+		/// Starts true, so every new list view is translated unless switched off.
+		/// </summary>
+		private bool translatable = true;
+	}
+}

@@ -1,0 +1,19 @@
+using System;
+using System.Windows.Forms;
+
+namespace RenraRix
+{
+    static class Program
+    {
+        /// <summary>
+        /// The main entry point for the application.
+        /// </summary>
+        [STAThread]
+        static void Main()
+        {
+            // Must run before any window is created, or it throws InvalidOperationException.
+            Application.SetCompatibleTextRenderingDefault(false);
+            Application.Run(new MainForm());
+        }
+    }
+}
