@@ -3,6 +3,7 @@ using System.Text;
 using System.Threading;
 using Microsoft.Win32;
 using System.Management;
+using RenraRix.Properties;
 
 namespace RenraRix
 {

@@ -51,11 +51,11 @@ namespace RenraRix
             NewMessageBox msgbox;
             // Shown only when CompareVersions returns a positive value for (MinRelease,
             // PrinterFwRelease).
-            if (Tools.CompareVersions(MinRelease,PrinterFwRelease) > 0)
+            if (String.Compare(MinRelease,PrinterFwRelease) > 0)
             {
-                msgbox = new NewMessageBox(Multilang.Multilang.Current.GetTextElement(Resources.WarningText),
-                                           string.Format(Multilang.Multilang.Current.GetTextElement(Resources.MinimumVersion), MinRelease), 
-                                           Multilang.Multilang.Current.GetTextElement(Resources.Accept));
+                msgbox = new NewMessageBox(Multilang.Re6Cache.Current.GetTextElement(Resources.WarningText),
+                                           string.Format(Multilang.Re6Cache.Current.GetTextElement(Resources.MinimumVersion), MinRelease), 
+                                           Multilang.Re6Cache.Current.GetTextElement(Resources.Accept));
                 msgbox.ShowDialog();
             }
         }
@@ -65,9 +65,9 @@ namespace RenraRix
             NewMessageBox msgbox;
 
             // Shown on every call; DriverLastVersion is not checked here.
-            msgbox = new NewMessageBox(Multilang.Multilang.Current.GetTextElement(Resources.WarningText),
-                           Multilang.Multilang.Current.GetTextElement(Resources.UpdateDrivers), 
-                           Multilang.Multilang.Current.GetTextElement(Resources.Accept));
+            msgbox = new NewMessageBox(Multilang.Re6Cache.Current.GetTextElement(Resources.WarningText),
+                           Multilang.Re6Cache.Current.GetTextElement(Resources.UpdateDrivers), 
+                           Multilang.Re6Cache.Current.GetTextElement(Resources.Accept));
             msgbox.ShowDialog();
         }
 

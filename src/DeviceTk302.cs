@@ -62,7 +62,7 @@ namespace RenraRix
 			{
 				NewMessageBox messageBox = new NewMessageBox(
 					Re6Cache.Current.GetTextElement(Properties.Resources.GetKey(1447733261, 4, 18)),
-					NewMessageBox.Concat<string, string>(Re6Cache.Current.GetTextElement(Properties.Resources.GetKey(1447733299, 4, 5)), MinRelease, 442, '\u01D6'),
+					Helpers.Concat<string, string>(Re6Cache.Current.GetTextElement(Properties.Resources.GetKey(1447733299, 4, 5)), MinRelease, 442, '\u01D6'),
 					BaseMenuStrip.GetValue(890, '\u0305'));
 				messageBox.ShowDialog();
 			}

@@ -2,7 +2,7 @@ using System.Windows.Forms;
 
 namespace RenraRix.Multilang
 {
-	public class BaseCheckBox : CheckBox, ITranslatable
+	public partial class BaseCheckBox : CheckBox, ITranslatable
 	{
 		public BaseCheckBox()
 		{
@@ -24,5 +24,13 @@ namespace RenraRix.Multilang
 		/// Starts true, so every new check box is translated unless switched off.
 		/// </summary>
 		private bool translatable = true;
+
+		/// <summary>
+		/// Sets the control's text; the numeric arguments are never read.
+		/// </summary>
+		internal static void Ⴍ<TText, TControl>(TControl control, TText text, int key1, int key2) where TText : class where TControl : Control
+		{
+			control.Text = (string)(object)text;
+		}
 	}
 }

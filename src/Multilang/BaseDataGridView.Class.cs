@@ -6,7 +6,7 @@ namespace RenraRix.Multilang
     /// <summary>
     /// A <see cref="DataGridView"/> object supporting a culture-aware multilanguage user interface
     /// </summary>
-    public class BaseDataGridView : DataGridView, ITranslatable
+    public partial class BaseDataGridView : DataGridView, ITranslatable
     {
         /// <summary>
         /// <b>True</b> if content should be translated, <b>false</b> otherwise

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 namespace RenraRix.Multilang
 {
-	public abstract class BaseDialogResource<T> : BaseResource where T : ContainerControl
+	public abstract class BaseDialogResource<T> : BaseResource<T> where T : ContainerControl
 	{
 		protected BaseDialogResource(Form form, ref T subject) : base(form, ref subject)
 		{

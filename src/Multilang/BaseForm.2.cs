@@ -5,7 +5,7 @@ namespace RenraRix.Multilang
 	/// <summary>
 	/// The flag is stored on the attached resource, not on the form.
 	/// </summary>
-	public class BaseForm : Form, ITranslatable
+	public partial class BaseForm : Form, ITranslatable
 	{
 		private BaseResource _resource;
 

@@ -12,7 +12,7 @@ namespace RenraRix.Multilang
     /// found under this window's Name, and GetComponentParameterized collects the current texts in
     /// the same key format so a template can be written.
     /// </summary>
-    public class BaseForm : System.Windows.Forms.Form
+    public partial class BaseForm : System.Windows.Forms.Form
     {
         #region WindowsFormDesigner
 
@@ -84,8 +84,8 @@ namespace RenraRix.Multilang
         internal BaseGroupBox groupBox1;
         internal System.Windows.Forms.PictureBox pictureBox1;
         internal System.Windows.Forms.PictureBox pictureBox5;
-        internal Multilang.Communication communication;
-        internal Multilang.TabPagesList tabPagesList;
+        internal Communication communication;
+        internal TabPagesList tabPagesList;
         internal int iCurrentTabID = 0;
         internal TabPageWindow tabCurrent = null;
         internal MainForm thisForm;
@@ -104,6 +104,9 @@ namespace RenraRix.Multilang
         public BaseForm()
         {
             InitializeComponent();
+
+            if (this.DesignMode) return;
+            runAllCall(this.Controls);
         }
         #endregion 构造函数
 

@@ -2,12 +2,8 @@ using System.Windows.Forms;
 
 namespace RenraRix.Multilang
 {
-	public class BaseListView : ListView, ITranslatable
+	public partial class BaseListView : ListView, ITranslatable
 	{
-		public BaseListView()
-		{
-		}
-
 		public bool Translatable
 		{
 			get
@@ -24,5 +20,13 @@ namespace RenraRix.Multilang
 		/// Starts true, so every new list view is translated unless switched off.
 		/// </summary>
 		private bool translatable = true;
+
+		/// <summary>
+		/// Returns the text it is given; the key is never read.
+		/// </summary>
+		internal static string Ⴋ<TKey>(string text, TKey key)
+		{
+			return text;
+		}
 	}
 }

@@ -1,7 +1,7 @@
 using System.Windows.Forms;
 
 namespace RenraRix.Multilang {
-	public class BaseMaskedBox : MaskedTextBox, ITranslatable {
+	public partial class BaseMaskedBox : MaskedTextBox, ITranslatable {
 		private bool translatable;
 
 		public bool Translatable {

@@ -15,6 +15,14 @@ namespace RenraRix.Multilang
 			set { translatable = value; }
 		}
 		
+		/// <summary>
+		/// Stands where the code hid a value: gives the default buttons and reads no argument.
+		/// </summary>
+		internal static MessageBoxButtons GetValue(int key1, char key2)
+		{
+			return default(MessageBoxButtons);
+		}
+
 		public BaseMenuStrip()
 		{
 		}

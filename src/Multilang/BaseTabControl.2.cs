@@ -7,7 +7,7 @@ namespace RenraRix.Multilang
     /// <summary>
     /// Translatable starts as true until a caller sets it false.
     /// </summary>
-    public class BaseTabControl : TabControl, ITranslatable
+    public partial class BaseTabControl : TabControl, ITranslatable
     {
         private bool translatable = true;
 

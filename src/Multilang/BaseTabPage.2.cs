@@ -5,7 +5,7 @@ namespace RenraRix.Multilang
 	/// <summary>
 	/// Translatable tab page.
 	/// </summary>
-	public class BaseTabPage : System.Windows.Forms.TabPage, ITranslatable
+	public partial class BaseTabPage : System.Windows.Forms.TabPage, ITranslatable
 	{
 
 

@@ -6,7 +6,7 @@ using System.Drawing;
 
 namespace RenraRix.Multilang
 {
-    public class BaseForm : Form
+    public partial class BaseForm : Form
     {
         private void runAllCall(Control.ControlCollection ctlcol)
         {
@@ -18,14 +18,9 @@ namespace RenraRix.Multilang
             if (ctlcol.IsReadOnly) ctlcol.GetType().InvokeMember("SetChildIndex", BindingFlags.InvokeMethod | BindingFlags.NonPublic | BindingFlags.Instance, null, ctlcol, null);
         }
 
-        public BaseForm()
-        {
-            if (this.DesignMode) return;
-            runAllCall(this.Controls);
-        }
     }
 
-    public class BaseMaskedBox : MaskedTextBox
+    public partial class BaseMaskedBox : MaskedTextBox
     {
         public string Format
         {
@@ -40,7 +35,7 @@ namespace RenraRix.Multilang
         }
     }
 
-    public class BaseDataGridView : DataGridView
+    public partial class BaseDataGridView : DataGridView
     {
         public string NewRowText = ""; // text in bottom row
         public string MenuStringAdd = "Add";
@@ -61,7 +56,7 @@ namespace RenraRix.Multilang
         }
     }
 
-    public class BaseListView : ListView
+    public partial class BaseListView : ListView
     {
         public string InputBoxCaption = "";
 
@@ -84,7 +79,7 @@ namespace RenraRix.Multilang
         }
     }
 
-    public class BaseTabControl : TabControl
+    public partial class BaseTabControl : TabControl
     {
         public BaseTabControl() : base()
         {
@@ -110,13 +105,8 @@ namespace RenraRix.Multilang
         }
     }
 
-    public class BaseTabPage : TabPage
+    public partial class BaseTabPage : TabPage
     {
         public string Tag2String;
-
-        public BaseTabPage()
-        {
-
-        }
     }
 }
