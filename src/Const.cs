@@ -187,6 +187,14 @@ namespace RenraRix
             /// </summary>
             PROGRAMERROR = 0x40000000
         }
+
+        /// <summary>
+        /// Log levels
+        /// </summary>
+        public enum LogLevel
+        {
+            LOGLEVEL_INFO = 3
+        }
         #endregion
 
         #region variables
