@@ -366,5 +366,13 @@ namespace RenraRix
             return p.ExitCode;
         }
 
+        //Run the system's printer properties dialog for a printer
+        public static int RunPrinterPropertiesDialog(string strPrinter)
+        {
+            // The output is read, so that the command cannot block on a full pipe, but not used.
+            string strOutput = String.Empty;
+            return RunProcess("rundll32", String.Format("printui.dll,PrintUIEntry /p /n \"{0}\"", strPrinter), true, ref strOutput);
+        }
+
     }
 }
