@@ -23,7 +23,7 @@ namespace RenraRix
 
             thisForm = this;
 
-            global::ManagePrinters.OSManager.GetSystemVersion();
+            ManagePrinters.OSManager.GetSystemVersion();
 
             BaseCheckBox.Ⴍ<string, Control>(this, Re6Cache.Current.GetTextElement(Ⴅ(null, 2, 887126862)), 765, 645);
 
@@ -100,7 +100,7 @@ namespace RenraRix
             BeforeChangeTabPage(iCurrentTabID, Const.STEP_NEXT);
 
             /* Increment and present */
-            iCurrentTabID += global::Const.STEP_NEXT;
+            iCurrentTabID += Const.STEP_NEXT;
 
             ShowTabPage(iCurrentTabID);
         }
@@ -112,7 +112,7 @@ namespace RenraRix
             BeforeChangeTabPage(iCurrentTabID, Const.STEP_PREV);
 
             /* Increment and present */
-            iCurrentTabID += global::Const.STEP_PREV;
+            iCurrentTabID += Const.STEP_PREV;
 
             ShowTabPage(iCurrentTabID);
         }
@@ -146,8 +146,8 @@ namespace RenraRix
         {
             switch (tabCurrent.TabPageID)
             {
-                case Const.WIZARDSTEP.STEP_DEVINFO:
-                    if (iDirection == global::Const.STEP_NEXT)
+                case (int)Const.WIZARDSTEP.STEP_DEVINFO:
+                    if (iDirection == Const.STEP_NEXT)
                     {
                         communication.OpenPrinter(strPrinterName, strPort);
                         communication.SetNotchCurrentStatus(AboutBox.ႠႣ<CheckBox>(checkBox_notchenable, 621, 631));
@@ -188,14 +188,15 @@ namespace RenraRix
 
             switch (tabCurrent.TabPageID)
             {
-                case Const.WIZARDSTEP.STEP_PRNLIST:
+                case (int)Const.WIZARDSTEP.STEP_PRNLIST:
                     button_psel_Refresh_Click(null, null);
                     break;
-                case Const.WIZARDSTEP.STEP_DRVINFO:
-                    RefreshDriverInfo();
+                case (int)Const.WIZARDSTEP.STEP_DRVINFO:
+                    strPrinterName = WaitForm.ႷႰ(comboBox_psel_Printers, 715, 'ʤ').ToString();
+                    InitSelPrinterName();
                     break;
-                case Const.WIZARDSTEP.STEP_DEVINFO:
-                    RefreshDeviceInfo();
+                case (int)Const.WIZARDSTEP.STEP_DEVINFO:
+                    SettingParameters();
                     break;
             }
         }
@@ -203,7 +204,7 @@ namespace RenraRix
         #region Printer Selection Page
         private void button_psel_Refresh_Click(object sender, System.EventArgs e)
         {
-            RefreshPrintersComboBoxWithWaitForm();
+            combo_psel_Printers_Filling();
         }
         #endregion
 
@@ -265,7 +266,7 @@ namespace RenraRix
 
             bw.RunWorkerCompleted += delegate
             {
-                if (bError == true) { throw new SelnevelException(strErrorMessage); }
+                if (bError == true) { throw new WizException(strErrorMessage); }
 
                 labelModelName.Text = TextContainer.ႫႭ<string>(strModelName, 14);
                 labelFwRelease.Text = TextContainer.ႩႥ<string>(strPrinterFwRelease, 2037484076); ;
@@ -316,11 +317,13 @@ namespace RenraRix
 
             bw.DoWork += delegate(object snd, System.ComponentModel.DoWorkEventArgs ea)
             {
-                Functions.RunPrinterPropertiesDialog(strPrinterName);
+                GenericFunctions.RunPrinterPropertiesDialog(strPrinterName);
             };
 
             bw.RunWorkerCompleted += delegate
             {
+                wo.CloseDialog();
+                wo.DisposeDialog();
             };
 
             bw.RunWorkerAsync();
@@ -348,7 +351,7 @@ namespace RenraRix
                 {
                     Log.LOGMSG("NotchThresholdSettings.button_notchchar_Click", Const.LogLevel.LOGLEVEL_INFO, "Deactivating notch detection and performing the notch test");
                     communication.SetNotchCurrentStatus(false);
-                    communication.StartNotchTest();
+                    communication.NotchCharacterization();
                 }
                 catch (Exception exc)
                 {
@@ -359,7 +362,7 @@ namespace RenraRix
 
             bw.RunWorkerCompleted += delegate
             {
-                if (bError == true) { throw new SelnevelException(strErrorMessage); }
+                if (bError == true) { throw new WizException(strErrorMessage); }
             };
 
             bw.RunWorkerAsync();
@@ -382,7 +385,7 @@ namespace RenraRix
                 try
                 {
                     communication.SetNotchCurrentStatus(false);
-                    communication.StartNotchTest();
+                    communication.NotchAutosetting();
                 }
                 catch (Exception exc)
                 {
@@ -393,7 +396,7 @@ namespace RenraRix
 
             bw.RunWorkerCompleted += delegate
             {
-                if (bError == true) { throw new SelnevelException(strErrorMessage); }
+                if (bError == true) { throw new WizException(strErrorMessage); }
             };
 
             bw.RunWorkerAsync();

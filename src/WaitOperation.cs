@@ -9,6 +9,30 @@ namespace RenraRix
     {
         WaitForm wait = null;
         Thread showThread; 
+
+        public WaitOperation()
+        {
+        }
+
+        /// <summary>
+        /// Shows the wait dialog over the owner at once.
+        /// </summary>
+        public WaitOperation(Form owner)
+        {
+            Show(owner);
+        }
+
+        /// <summary>
+        /// Shows the wait dialog with this message and caption over the active form. Like Show,
+        /// it returns at once.
+        /// </summary>
+        public void ShowDialog(string strText, string strCaption)
+        {
+            Show(Form.ActiveForm);
+            wait.Message = strText;
+            wait.Text = strCaption;
+        }
+
         public void Show(Form owner)
         {
             // Further calls do nothing until DisposeDialog clears the form.
@@ -43,5 +67,15 @@ namespace RenraRix
             wait = null;
             showThread = null;
         }
+
+        #region static hooks
+        internal static void Initialize()
+        {
+        }
+
+        internal static void Ⴈ()
+        {
+        }
+        #endregion
     }
 }
