@@ -36,7 +36,7 @@ namespace RenraRix
         {
         }
 
-        #region timed read
+        #region timed read and write
         /// <summary>
         /// Milliseconds to wait for the first reply byte, then for each further chunk of the reply.
         /// </summary>
@@ -95,7 +95,22 @@ namespace RenraRix
                 iTimeout = NEXT_BYTE_TIMEOUT;
             }
 
-            return lReply.ToArray();
+            byte[] bReply = lReply.ToArray();
+            Log.Write(Log.MFNAMECLASS(), 5, Log.MSG_HEXDATA, bReply);
+
+            return bReply;
+        }
+
+        /// <summary>
+        /// Writes the whole buffer to fsWrite and flushes it; returns the bytes written.
+        /// </summary>
+        protected static int WriteFlushed(FileStream fsWrite, byte[] bBuffer)
+        {
+            Log.Write(Log.MFNAMECLASS(), 5, Log.MSG_HEXDATA, bBuffer);
+            fsWrite.Write(bBuffer, 0, bBuffer.Length);
+            fsWrite.Flush();
+
+            return bBuffer.Length;
         }
         #endregion
     }

@@ -56,11 +56,7 @@ namespace RenraRix
 		/// <returns>Bytes written</returns>
 		public override int Write(byte[] bBuffer)
 		{
-			Log.Write(Log.MFNAMECLASS(), 5, Log.MSG_HEXDATA, bBuffer);
-			fsPort.Write(bBuffer, 0, bBuffer.Length);
-			fsPort.Flush();
-
-			return bBuffer.Length;
+			return WriteFlushed(fsPort, bBuffer);
 		}
 
 		/// <summary>
@@ -68,10 +64,7 @@ namespace RenraRix
 		/// </summary>
 		public override byte[] Read()
 		{
-			byte[] bReply = ReadTimed(fsPort);
-			Log.Write(Log.MFNAMECLASS(), 5, Log.MSG_HEXDATA, bReply);
-
-			return bReply;
+			return ReadTimed(fsPort);
 		}
 		#endregion
 	}

@@ -78,11 +78,7 @@ namespace RenraRix
 		/// <returns>Bytes written</returns>
 		public override int Write(byte[] bBuffer)
 		{
-			Log.Write(Log.MFNAMECLASS(), 5, Log.MSG_HEXDATA, bBuffer);
-			fsWrite.Write(bBuffer, 0, bBuffer.Length);
-			fsWrite.Flush();
-
-			return bBuffer.Length;
+			return WriteFlushed(fsWrite, bBuffer);
 		}
 
 		/// <summary>
@@ -90,10 +86,7 @@ namespace RenraRix
 		/// </summary>
 		public override byte[] Read()
 		{
-			byte[] bReply = ReadTimed(fsRead);
-			Log.Write(Log.MFNAMECLASS(), 5, Log.MSG_HEXDATA, bReply);
-
-			return bReply;
+			return ReadTimed(fsRead);
 		}
 		#endregion
 
