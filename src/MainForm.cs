@@ -133,6 +133,8 @@ namespace RenraRix
             this.tabControl_main.Location = new Point(0, 0);
             this.tabControl_main.Name = "tabControl_main";
             this.tabControl_main.Size = new Size(560, 350);
+            // Under Mono a region clips the drawing but not the clicks: a page is selected only as ShowTabPage selects it
+            this.tabControl_main.Selecting += (sender, e) => e.Cancel = e.TabPageIndex != this.iCurrentTabID;
             //
             // welcome page
             //
@@ -278,6 +280,8 @@ namespace RenraRix
             this.Resize += new EventHandler(this.MainForm_Resize);
             this.tabControl_main.ResumeLayout(false);
             this.ResumeLayout(false);
+            // Under Mono the pages are laid out only once the tab control has a window: the first ShowTabPage needs it
+            _ = this.tabControl_main.Handle;
         }
 
         /// <summary>

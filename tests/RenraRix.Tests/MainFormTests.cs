@@ -91,6 +91,10 @@ namespace RenraRix.Tests
             Assert.Equal(0, OnUi(() => form.tabControl_main.SelectedIndex));
             Assert.Equal(false, OnUi(() => form.button_back.Enabled));
 
+            // A tab of the hidden row does not change the page: only Next and Back do
+            OnUi(() => { form.tabControl_main.SelectedIndex = 2; return null; });
+            Assert.Equal(0, OnUi(() => form.tabControl_main.SelectedIndex));
+
             OnUi(() => { form.button_next.PerformClick(); return null; });
 
             Assert.True(Eventually(() => form.comboBox_psel_Printers.Items.Contains(strName)), "the installed printer is not listed");
