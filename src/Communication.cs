@@ -468,7 +468,7 @@ namespace RenraRix
 				else if (0 != (iStatus & (Int64)Const.STATUS.SPOOLING))
 					continue;
 
-				if (iTime2 - iTime1 <= iTime)
+				if (iTime2 - iTime1 >= iTime)
 					break;
 			}
 

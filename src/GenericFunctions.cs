@@ -118,7 +118,7 @@ namespace RenraRix
             string strTemp = String.Empty;
 
             //default ?
-            ResultString = "ERR";
+            ResultString = String.Empty;
 
             for (i = 0; i < bBuffer.Count<byte>(); i++)
             {
@@ -156,7 +156,7 @@ namespace RenraRix
             string strTemp = String.Empty;
             bool bEllipse = false;
 
-            ResultString = "ERR";
+            ResultString = String.Empty;
 
             // The "..." suffix is added whenever the buffer holds at least numMaxchars bytes,
             // including when it holds exactly that many.
@@ -338,7 +338,8 @@ namespace RenraRix
             processStartInfo.CreateNoWindow = false;
             // Shell execute must be off for standard output to be redirected.
             processStartInfo.UseShellExecute = false;
-            processStartInfo.RedirectStandardOutput = true;
+            // Redirected only when it is read below, so that the child never blocks on a full pipe.
+            processStartInfo.RedirectStandardOutput = (strOutput != null);
 
             if (!showWindow)
             {
@@ -350,7 +351,7 @@ namespace RenraRix
 
             processStartInfo.FileName = strCommand;
             processStartInfo.Arguments = strArgs;
-            Process p = Process.Start(processStartInfo);
+            using Process p = Process.Start(processStartInfo);
 
             //* Read the output (or the error)
             if (strOutput != null)

@@ -217,25 +217,25 @@ namespace RenraRix
 						//Открыть окно настройки порога датчика меток
 						Action ColorNotchSettings = delegate()
 						{
-						    NotchThresholdSettings NotchSettings = new NotchThresholdSettings(communication, iCurrentTh);
-						    NotchSettings.ShowDialog(thisForm);						
+						    using (NotchThresholdSettings NotchSettings = new NotchThresholdSettings(communication, iCurrentTh))
+						        NotchSettings.ShowDialog(thisForm);						
 						};
 
 						// Invoke blocks the worker until the settings dialog closes, so the
 						// printer stays open while the dialog uses the same communication object.
 						Invoke(ColorNotchSettings);	
-					}
 
-					Action CharacterizationComplete = delegate()
-					{
-					    WaitForm.ShowNewWaitForm(this,
-					        Re6Cache.Current.GetTextElement("strNotchCharacterizationComplete") /*"Калибровка меток завершена"*/,
-					           Re6Cache.Current.GetTextElement("strNotchCharacterizationCaption") /*"Калибровка"*/,
-					           MessageBoxButtons.OK,
-					           MessageBoxIcon.Question);
-					};
-					
-					Invoke(CharacterizationComplete);	
+						Action CharacterizationComplete = delegate()
+						{
+						    WaitForm.ShowNewWaitForm(this,
+						        Re6Cache.Current.GetTextElement("strNotchCharacterizationComplete") /*"Калибровка меток завершена"*/,
+						           Re6Cache.Current.GetTextElement("strNotchCharacterizationCaption") /*"Калибровка"*/,
+						           MessageBoxButtons.OK,
+						           MessageBoxIcon.Question);
+						};
+						
+						Invoke(CharacterizationComplete);	
+					}
 
 					communication.ClosePrinter();
 				}

@@ -73,8 +73,8 @@ namespace RenraRix
                 int selection = (int)m.WParam;
                 if (selection == _AboutSysMenuID)
                 {
-                    Form about = new AboutBox();
-                    about.ShowDialog();
+                    using (Form about = new AboutBox())
+                        about.ShowDialog();
                 }
             }
 
@@ -226,8 +226,13 @@ namespace RenraRix
                 ManagePrinters.GetPrinterDriverInfo(strPrinterName, ref strDriverName, ref strPort, ref strDriverVersion);
             };
 
-            bw.RunWorkerCompleted += delegate
+            bw.RunWorkerCompleted += delegate(object snd, System.ComponentModel.RunWorkerCompletedEventArgs ea)
             {
+                wo.CloseDialog();
+                wo.DisposeDialog();
+
+                if (ea.Error != null) { WaitForm.ShowNewWaitForm(this, ea.Error.Message, Re6Cache.Current.GetTextElement("Error!"), MessageBoxButtons.OK, MessageBoxIcon.Question); return; }
+
                 labelDriverName.Text = TextContainer.ႰႳ<int>(strDriverName , 756, 730);
                 labelPort.Text = SignatureOffsetCalibration.ႡႲ<string>(strPort, 333);
                 labelDriverVersion.Text = BaseListView.Ⴋ<int>(strDriverVersion, 0);
@@ -266,7 +271,10 @@ namespace RenraRix
 
             bw.RunWorkerCompleted += delegate
             {
-                if (bError == true) { throw new WizException(strErrorMessage); }
+                wo.CloseDialog();
+                wo.DisposeDialog();
+
+                if (bError == true) { WaitForm.ShowNewWaitForm(this, strErrorMessage, Re6Cache.Current.GetTextElement("Error!"), MessageBoxButtons.OK, MessageBoxIcon.Question); return; }
 
                 labelModelName.Text = TextContainer.ႫႭ<string>(strModelName, 14);
                 labelFwRelease.Text = TextContainer.ႩႥ<string>(strPrinterFwRelease, 2037484076); ;
@@ -320,10 +328,12 @@ namespace RenraRix
                 GenericFunctions.RunPrinterPropertiesDialog(strPrinterName);
             };
 
-            bw.RunWorkerCompleted += delegate
+            bw.RunWorkerCompleted += delegate(object snd, System.ComponentModel.RunWorkerCompletedEventArgs ea)
             {
                 wo.CloseDialog();
                 wo.DisposeDialog();
+
+                if (ea.Error != null) { WaitForm.ShowNewWaitForm(this, ea.Error.Message, Re6Cache.Current.GetTextElement("Error!"), MessageBoxButtons.OK, MessageBoxIcon.Question); }
             };
 
             bw.RunWorkerAsync();
@@ -350,11 +360,14 @@ namespace RenraRix
                 try
                 {
                     Log.LOGMSG("NotchThresholdSettings.button_notchchar_Click", Const.LogLevel.LOGLEVEL_INFO, "Deactivating notch detection and performing the notch test");
+                    communication.OpenPrinter(strPrinterName, strPort);
                     communication.SetNotchCurrentStatus(false);
                     communication.NotchCharacterization();
+                    communication.ClosePrinter();
                 }
                 catch (Exception exc)
                 {
+                    communication.ClosePrinter();
                     bError = true;
                     strErrorMessage = exc.Message;
                 }
@@ -362,7 +375,10 @@ namespace RenraRix
 
             bw.RunWorkerCompleted += delegate
             {
-                if (bError == true) { throw new WizException(strErrorMessage); }
+                wo.CloseDialog();
+                wo.DisposeDialog();
+
+                if (bError == true) { WaitForm.ShowNewWaitForm(this, strErrorMessage, Re6Cache.Current.GetTextElement("Error!"), MessageBoxButtons.OK, MessageBoxIcon.Question); }
             };
 
             bw.RunWorkerAsync();
@@ -384,11 +400,14 @@ namespace RenraRix
             {
                 try
                 {
+                    communication.OpenPrinter(strPrinterName, strPort);
                     communication.SetNotchCurrentStatus(false);
                     communication.NotchAutosetting();
+                    communication.ClosePrinter();
                 }
                 catch (Exception exc)
                 {
+                    communication.ClosePrinter();
                     bError = true;
                     strErrorMessage = exc.Message;
                 }
@@ -396,7 +415,10 @@ namespace RenraRix
 
             bw.RunWorkerCompleted += delegate
             {
-                if (bError == true) { throw new WizException(strErrorMessage); }
+                wo.CloseDialog();
+                wo.DisposeDialog();
+
+                if (bError == true) { WaitForm.ShowNewWaitForm(this, strErrorMessage, Re6Cache.Current.GetTextElement("Error!"), MessageBoxButtons.OK, MessageBoxIcon.Question); }
             };
 
             bw.RunWorkerAsync();

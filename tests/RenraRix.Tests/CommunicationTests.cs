@@ -152,6 +152,9 @@ namespace RenraRix.Tests
             communication.OpenPrinter(strName, Install("kpm180h"));
 
             communication.NotchCharacterization();
+            // The motor runs on for a moment: the wait ends once it has stayed off
+            communication.WaitMotorOff(100);
+            Assert.Equal(0L, communication.GetStatus() & (long)Const.STATUS.PAPERROLLING);
 
             List<string> strOrder = ReceivedFrom("notch characterization", "cut");
             Assert.Equal("get status", strOrder[1]);

@@ -5,6 +5,7 @@ using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using RenraRix;
+using RenraRix.Multilang;
 using Xunit;
 
 namespace RenraRix.Tests
@@ -112,6 +113,19 @@ namespace RenraRix.Tests
 
             Assert.True(Eventually(() => Application.OpenForms.OfType<AboutBox>().Any()), "no About box");
             OnUi(() => { Application.OpenForms.OfType<AboutBox>().First().Close(); return null; });
+        }
+
+        [Fact]
+        public void PrinterPropertiesShowsWhyTheCommandCouldNotRun()
+        {
+            // The tests run without stubs/ on PATH, so there is no rundll32 to start
+            string strCaption = Re6Cache.Current.GetTextElement("Error!");
+            MethodInfo click = typeof(MainForm).GetMethod("button_printerproperties_Click", BindingFlags.NonPublic | BindingFlags.Instance);
+            form.BeginInvoke(new MethodInvoker(() => click.Invoke(form, new object[] { null, EventArgs.Empty })));
+
+            Assert.True(Eventually(() => Application.OpenForms.Cast<Form>().Any(f => f.Text == strCaption)), "the failure is not shown");
+            OnUi(() => { Application.OpenForms.Cast<Form>().First(f => f.Text == strCaption).Close(); return null; });
+            Assert.True(Eventually(() => !Application.OpenForms.OfType<WaitForm>().Any()), "the wait dialog stays open");
         }
     }
 }

@@ -23,7 +23,7 @@ namespace RenraRix.Tests
                 Log.Write("T.C", 3, Log.MSG_HEXDATA, new byte[] { 0x1D, 0x49, 0x41 });
                 string strText = File.ReadAllText(strLog);
                 Assert.DoesNotContain("too verbose", strText);
-                Assert.Contains("T.C: DATA ERR%1DIA", strText);
+                Assert.Contains("T.C: DATA %1DIA", strText);
             }
             finally
             {
