@@ -228,13 +228,14 @@ namespace RenraRix.Multilang
                     string value = control;
                     string valueExtra = null;
 
-                    // A key holding ".ModeIndex." is split at every dot. Only the first segment is
-                    // the control name to search for, and valueExtra takes the second segment. Any
-                    // other key is searched as a whole name and leaves valueExtra null. That skips
-                    // the DataGridView, MenuStrip and ComboBox cases below.
-                    if (value.Contains(".ModeIndex."))
+                    // A key holding ".ModeIndex." is split at the marker, and a menu key
+                    // ("root.item", as ListSubMenu writes it) at its first dot. The first part is
+                    // the control name to search for, and valueExtra takes the rest. Any other key
+                    // is searched as a whole name and leaves valueExtra null. That skips the
+                    // DataGridView, MenuStrip and ComboBox cases below.
+                    if (value.Contains("."))
                     {
-                        string[] valueTmp = value.Split('.');
+                        string[] valueTmp = value.Contains(".ModeIndex.") ? value.Split(new string[] { ".ModeIndex." }, 2, StringSplitOptions.None) : value.Split(new char[] { '.' }, 2);
                         value = valueTmp[0];
                         valueExtra = valueTmp[1];
                     }
@@ -382,12 +383,11 @@ namespace RenraRix.Multilang
                             {
                                 System.Windows.Forms.DataGridView grid = (System.Windows.Forms.DataGridView)control;
 
-                                // The suffix is the header text itself, so the keys follow
-                                // whatever language the grid currently shows. Two columns with the
-                                // same header stop the loop at the second one.
+                                // The suffix is the column name, by which loading finds the
+                                // column again; the value is its header text.
                                 for (int columnIndex = 0; columnIndex < grid.Columns.Count; columnIndex++)
                                     list.Add(
-                                        item + ".ModeIndex." + grid.Columns[columnIndex].HeaderText,
+                                        item + ".ModeIndex." + grid.Columns[columnIndex].Name,
                                         grid.Columns[columnIndex].HeaderText
                                         );
                             }

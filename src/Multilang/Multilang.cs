@@ -51,7 +51,7 @@ namespace RenraRix.Multilang
         {
             get
             {
-                return ((bool)base.GetType().InvokeMember("_newRowAdding", BindingFlags.GetField | BindingFlags.NonPublic | BindingFlags.Instance, null, this, null)) ? base.Rows.Count - 1 : base.Rows.Count;
+                return ((bool)typeof(DataGridView).InvokeMember("_newRowAdding", BindingFlags.GetField | BindingFlags.NonPublic | BindingFlags.Instance, null, this, null)) ? base.Rows.Count - 1 : base.Rows.Count;
             }
         }
     }

@@ -119,8 +119,9 @@ namespace RenraRix.Multilang
         }
 
         /// <summary>
-        /// When the document has no text for name, the resource of the same name is used. A marker
-        /// sequence in the result is then replaced by Environment.NewLine.
+        /// When the document has no text for name, the resource of the same name is used, and an
+        /// empty text when there is none. A marker sequence in the result is then replaced by
+        /// Environment.NewLine.
         /// </summary>
         public string GetTextElement(string name)
         {
@@ -137,7 +138,7 @@ namespace RenraRix.Multilang
             }
             if (string.IsNullOrEmpty(str))
             {
-                str = RenraRix.Properties.Resources.ResourceManager.GetString(name);
+                str = RenraRix.Properties.Resources.ResourceManager.GetString(name) ?? string.Empty;
             }
             str = str.Replace(RenraRix.Properties.Resources.Ⴈ(1447733482, 5, 28), Environment.NewLine);
             return str;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -126,6 +127,43 @@ namespace RenraRix.Tests
             Assert.True(Eventually(() => Application.OpenForms.Cast<Form>().Any(f => f.Text == strCaption)), "the failure is not shown");
             OnUi(() => { Application.OpenForms.Cast<Form>().First(f => f.Text == strCaption).Close(); return null; });
             Assert.True(Eventually(() => !Application.OpenForms.OfType<WaitForm>().Any()), "the wait dialog stays open");
+        }
+
+        /// <summary>A window that writes the language template of a control and loads it back.</summary>
+        private sealed class TemplateForm : BaseForm
+        {
+            public void LoadBack(string strType, Control control)
+            {
+                Dictionary<string, string> list = GetComponentParameterized(strType, new[] { control });
+                InitializeComponentParameterized(list.ToDictionary(entry => entry.Key, entry => entry.Value.ToUpper()), strType);
+            }
+        }
+
+        [Fact]
+        public void ALanguageTemplateLoadsBackIntoCombosGridsAndMenus()
+        {
+            string[] strTexts = (string[])OnUi(() =>
+            {
+                using (TemplateForm window = new TemplateForm())
+                {
+                    BaseComboBox combo = new BaseComboBox { Name = "combo" };
+                    combo.Items.AddRange(new object[] { "first", "second" });
+                    BaseDataGridView grid = new BaseDataGridView { Name = "grid" };
+                    grid.Columns.Add("column", "v1.2 header");
+                    BaseMenuStrip menu = new BaseMenuStrip { Name = "menu" };
+                    menu.Items.Add(new ToolStripMenuItem("file") { Name = "item" });
+                    window.Controls.AddRange(new Control[] { combo, grid, menu });
+
+                    window.LoadBack("ComboBox", combo);
+                    window.LoadBack("DataGridView", grid);
+                    window.LoadBack("MenuStrip", menu);
+                    return new[] { (string)combo.Items[1], grid.Columns[0].HeaderText, menu.Items[0].Text };
+                }
+            });
+
+            Assert.Equal(new[] { "SECOND", "V1.2 HEADER", "FILE" }, strTexts);
+            // A name with no text anywhere gives an empty text
+            Assert.Equal("", Re6Cache.Current.GetTextElement("no text has this name"));
         }
     }
 }
