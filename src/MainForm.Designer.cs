@@ -390,7 +390,7 @@ namespace RenraRix
 #region Events
         private void button_autosetting_Click(object sender, EventArgs eargs)
         {
-            /* Create a wait form while running the noth test in the backgroud */
+            /* Create a wait form while running the notch autosetting in the backgroud */
             WaitOperation wo = new WaitOperation();
             System.ComponentModel.BackgroundWorker bw = new System.ComponentModel.BackgroundWorker();
             bool bError = false;
