@@ -30,13 +30,5 @@ namespace RenraRix
             this.MinimizeBox = false;
             this.StartPosition = FormStartPosition.CenterParent;
         }
-
-        /// <summary>
-        /// Returns Checked; the numeric arguments are never read.
-        /// </summary>
-        internal static bool ႠႣ<TCheckBox>(TCheckBox checkBox, int key1, int key2) where TCheckBox : CheckBox
-        {
-            return checkBox.Checked;
-        }
     }
 }

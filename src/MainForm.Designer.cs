@@ -25,7 +25,7 @@ namespace RenraRix
 
             ManagePrinters.OSManager.GetSystemVersion();
 
-            BaseCheckBox.Ⴍ<string, Control>(this, Re6Cache.Current.GetTextElement(Ⴅ(null, 2, 887126862)), 765, 645);
+            this.Text = Re6Cache.Current.GetTextElement(Ⴅ(null, 2, 887126862));
 
             InitializeComponent();
 
@@ -38,7 +38,7 @@ namespace RenraRix
             Log.BLogVerbosity = cmdLine.LogVerbosity;
 
             /* Set form border style */
-            Properties.Resources.ႣႷ<Form>(this, FormBorderStyle.FixedSingle, 'Ĥ', 358);
+            this.FormBorderStyle = FormBorderStyle.FixedSingle;
             this.StartPosition = FormStartPosition.CenterScreen;
 
             /* Initialize wizard pages */
@@ -56,7 +56,7 @@ namespace RenraRix
         #region Events
         private void MainForm_Resize(object sender, EventArgs e)
         {
-            BaseRadioButton.ႠႭ<Control>(this, 300, 'ċ');
+            this.Invalidate();
         }
 
         private void MainForm_Load(object sender, EventArgs e)
@@ -89,8 +89,8 @@ namespace RenraRix
                 DeinitEverything();
 
                 /* Exit application */
-                BaseLabel.Ⴀ<Control>(this, 525, 'Ȏ');
-                BaseGroupBox.Ⴃ<Form>(this, 254, 245);
+                this.Hide();
+                this.Close();
 
                 return;
             }
@@ -120,12 +120,12 @@ namespace RenraRix
         private void button_cancel_Click(object sender, EventArgs e)
         {
             /* Ask for confirmation */
-            DialogResult dlgResult = WaitForm.Ⴀ<string, IWin32Window, string>(this, Re6Cache.Current.GetTextElement(Properties.Resources.Ⴈ(1447734294, 4, 10)), Re6Cache.Current.GetTextElement(Ⴅ(null, 8, 887126852)), MessageBoxButtons.YesNo, MessageBoxIcon.Question, 954, 930);
+            DialogResult dlgResult = MessageBox.Show(this, Re6Cache.Current.GetTextElement(Properties.Resources.Ⴈ(1447734294, 4, 10)), Re6Cache.Current.GetTextElement(Ⴅ(null, 8, 887126852)), MessageBoxButtons.YesNo, MessageBoxIcon.Question);
 
             if (dlgResult == System.Windows.Forms.DialogResult.Yes)
             {
                 DeinitEverything();
-                BaseLabel.Ⴀ<Control>(this, 385, 'Ƃ');
+                this.Hide();
                 Close();
             }
         }
@@ -150,7 +150,7 @@ namespace RenraRix
                     if (iDirection == Const.STEP_NEXT)
                     {
                         communication.OpenPrinter(strPrinterName, strPort);
-                        communication.SetNotchCurrentStatus(AboutBox.ႠႣ<CheckBox>(checkBox_notchenable, 621, 631));
+                        communication.SetNotchCurrentStatus(checkBox_notchenable.Checked);
                         communication.SettingsBeforeEnd();
                         communication.ClosePrinter();
                     }
@@ -167,18 +167,18 @@ namespace RenraRix
 
             if (tabPagesList.IsTheFirst(tabCurrent.TabPageID) == true)
             {
-                BaseGroupBox.ႰႰ<Control>(button_back, false, 860, 854);
+                button_back.Enabled = false;
             }
             else
             {
-                BaseGroupBox.ႰႰ<Control>(button_back, true, 244, 254);
+                button_back.Enabled = true;
             }
 
             if (tabPagesList.IsTheLast(tabCurrent.TabPageID) == true)
             {
-                BaseGroupBox.ႰႰ<Control>(button_next, true, 131, 137);
-                BaseGroupBox.ႰႰ<Control>(button_back, false, 276, 287);
-                BaseGroupBox.ႰႰ<Control>(button_cancel, false, 474, 465);
+                button_next.Enabled = true;
+                button_back.Enabled = false;
+                button_cancel.Enabled = false;
                 button_next.Text = Re6Cache.Current.GetTextElement(ComPortUsb.Ⴃ(1086366065, 0, 4));
             }
             else
@@ -192,7 +192,7 @@ namespace RenraRix
                     button_psel_Refresh_Click(null, null);
                     break;
                 case (int)Const.WIZARDSTEP.STEP_DRVINFO:
-                    strPrinterName = WaitForm.ႷႰ(comboBox_psel_Printers, 715, 'ʤ').ToString();
+                    strPrinterName = comboBox_psel_Printers.SelectedItem.ToString();
                     InitSelPrinterName();
                     break;
                 case (int)Const.WIZARDSTEP.STEP_DEVINFO:
@@ -212,7 +212,7 @@ namespace RenraRix
         private void RefreshDriverInfo()
         {
             /* Printer name */
-            strPrinterName = WaitForm.ႷႰ(comboBox_psel_Printers, 715, 'ʤ').ToString();
+            strPrinterName = comboBox_psel_Printers.SelectedItem.ToString();
 
             strDriverName = Ⴅ(null, 0, 887126408);
             strPort = Ⴅ(null, 6, 887126414);
@@ -233,9 +233,9 @@ namespace RenraRix
 
                 if (ea.Error != null) { WaitForm.ShowNewWaitForm(this, ea.Error.Message, Re6Cache.Current.GetTextElement("Error!"), MessageBoxButtons.OK, MessageBoxIcon.Question); return; }
 
-                labelDriverName.Text = TextContainer.ႰႳ<int>(strDriverName , 756, 730);
-                labelPort.Text = SignatureOffsetCalibration.ႡႲ<string>(strPort, 333);
-                labelDriverVersion.Text = BaseListView.Ⴋ<int>(strDriverVersion, 0);
+                labelDriverName.Text = strDriverName;
+                labelPort.Text = strPort;
+                labelDriverVersion.Text = strDriverVersion;
             };
 
             bw.RunWorkerAsync();
@@ -276,8 +276,8 @@ namespace RenraRix
 
                 if (bError == true) { WaitForm.ShowNewWaitForm(this, strErrorMessage, Re6Cache.Current.GetTextElement("Error!"), MessageBoxButtons.OK, MessageBoxIcon.Question); return; }
 
-                labelModelName.Text = TextContainer.ႫႭ<string>(strModelName, 14);
-                labelFwRelease.Text = TextContainer.ႩႥ<string>(strPrinterFwRelease, 2037484076); ;
+                labelModelName.Text = strModelName;
+                labelFwRelease.Text = strPrinterFwRelease;
 
                 /* Set notch values */
                 SetNotchValues(bNotchStatus);
@@ -295,13 +295,13 @@ namespace RenraRix
             {
                 if ((bool)bValue)
                 {
-                    BaseGroupBox.ႰႰ<Control>(checkBox_notchenable, true, 359, 365);
-                    BaseButton.ႭႳ<CheckBox>(checkBox_notchenable, true, 90, 30);
+                    checkBox_notchenable.Enabled = true;
+                    checkBox_notchenable.Checked = true;
                 }
                 else
                 {
-                    BaseGroupBox.ႰႰ<Control>(checkBox_notchenable, true, 271, 261);
-                    BaseButton.ႭႳ<CheckBox>(checkBox_notchenable, false, 585, 525);
+                    checkBox_notchenable.Enabled = true;
+                    checkBox_notchenable.Checked = false;
                     bNotchEnabling = false;
                 }
             }
@@ -428,7 +428,7 @@ namespace RenraRix
 
         private void checkBox_notchenable_CheckedChanged(object sender, EventArgs e)
         {
-            SetNotchValues(AboutBox.ႠႣ<CheckBox>(checkBox_notchenable, 111, 117));
+            SetNotchValues(checkBox_notchenable.Checked);
         }
 #endregion
 #endregion

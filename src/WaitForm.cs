@@ -71,16 +71,6 @@ namespace RenraRix
 
         #region wrappers
         // The numeric and char arguments are never read.
-        internal static DialogResult Ⴀ<TText, TOwner, TCaption>(TOwner owner, TText text, TCaption caption, MessageBoxButtons buttons, MessageBoxIcon icon, int key1, int key2) where TText : class where TOwner : IWin32Window where TCaption : class
-        {
-            return MessageBox.Show(owner, (string)(object)text, (string)(object)caption, buttons, icon);
-        }
-
-        internal static object ႷႰ<TComboBox>(TComboBox comboBox, int key1, char key2) where TComboBox : ComboBox
-        {
-            return comboBox.SelectedItem;
-        }
-
         internal static void CopyArray<TDestination, TSource>(TSource source, TDestination destination, int iLength, char key1, char key2)
         {
             Array.Copy((Array)(object)source, (Array)(object)destination, iLength);

@@ -24,13 +24,5 @@ namespace RenraRix.Multilang
 		/// Starts true, so every new label is translated unless switched off.
 		/// </summary>
 		private bool translatable = true;
-
-		/// <summary>
-		/// Hides the control; the other arguments are never read.
-		/// </summary>
-		internal static void Ⴀ<TControl>(TControl control, int key1, char key2) where TControl : Control
-		{
-			control.Hide();
-		}
 	}
 }

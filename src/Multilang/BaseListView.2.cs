@@ -20,13 +20,5 @@ namespace RenraRix.Multilang
 		/// Starts true, so every new list view is translated unless switched off.
 		/// </summary>
 		private bool translatable = true;
-
-		/// <summary>
-		/// Returns the text it is given; the key is never read.
-		/// </summary>
-		internal static string Ⴋ<TKey>(string text, TKey key)
-		{
-			return text;
-		}
 	}
 }

@@ -1,5 +1,3 @@
-using System.Windows.Forms;
-
 namespace RenraRix.Properties
 {
 	internal partial class Resources
@@ -17,13 +15,5 @@ namespace RenraRix.Properties
 			return iKey.ToString();
 		}
 		#endregion
-
-		/// <summary>
-		/// Sets the form's border style; the other arguments are never read.
-		/// </summary>
-		internal static void ႣႷ<TForm>(TForm form, FormBorderStyle style, char key1, int key2) where TForm : Form
-		{
-			form.FormBorderStyle = style;
-		}
 	}
 }
