@@ -58,11 +58,11 @@ namespace RenraRix
 		public override void ShowDeviceWarningMessages()
 		{
 			// The warning appears only when the comparison returns a positive value.
-			if (ButtonsManager.Compare<string, string>(MinRelease, PrinterFwRelease, '\u0118', '\u012B') > 0)
+			if (String.Compare(MinRelease, PrinterFwRelease) > 0)
 			{
 				NewMessageBox messageBox = new NewMessageBox(
 					Re6Cache.Current.GetTextElement(Properties.Resources.GetKey(1447733261, 4, 18)),
-					Helpers.Concat<string, string>(Re6Cache.Current.GetTextElement(Properties.Resources.GetKey(1447733299, 4, 5)), MinRelease, 442, '\u01D6'),
+					string.Concat(Re6Cache.Current.GetTextElement(Properties.Resources.GetKey(1447733299, 4, 5)), MinRelease),
 					BaseMenuStrip.GetValue(890, '\u0305'));
 				messageBox.ShowDialog();
 			}
@@ -99,7 +99,7 @@ namespace RenraRix
 		public override void SetNotchStatus(ComPort comPort, bool bNotchStatus)
 		{
 			byte[] command = new byte[Cmd_CommandSetNOTCH.Length];
-			WaitForm.CopyArray<Array, Array>(Cmd_CommandSetNOTCH, command, Cmd_CommandSetNOTCH.Length, '\u0107', '\u0131');
+			Array.Copy(Cmd_CommandSetNOTCH, command, Cmd_CommandSetNOTCH.Length);
 			// Disabling leaves the last byte at 0. Enabling reads PrinterFeatures[6] and [3], so
 			// the array must hold at least seven bytes. Bit 2 of byte 6 takes precedence over bit
 			// 7 of byte 3.
@@ -162,7 +162,7 @@ namespace RenraRix
 		public override void SetNotchThreshold(ComPort comPort, int iThreshold)
 		{
 			byte[] command = new byte[Cmd_CommandSetNOTCHThreshold.Length];
-			WaitForm.CopyArray<Array, Array>(Cmd_CommandSetNOTCHThreshold, command, Cmd_CommandSetNOTCHThreshold.Length, '\u01AE', '\u0198');
+			Array.Copy(Cmd_CommandSetNOTCHThreshold, command, Cmd_CommandSetNOTCHThreshold.Length);
 			// Only the low eight bits are sent, so 300 becomes 44.
 			command[5] = (byte)iThreshold;
 			comPort.Write(command);

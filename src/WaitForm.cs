@@ -68,13 +68,5 @@ namespace RenraRix
         {
             return MessageBox.Show(owner, strText, strCaption, buttons, icon);
         }
-
-        #region wrappers
-        // The numeric and char arguments are never read.
-        internal static void CopyArray<TDestination, TSource>(TSource source, TDestination destination, int iLength, char key1, char key2)
-        {
-            Array.Copy((Array)(object)source, (Array)(object)destination, iLength);
-        }
-        #endregion
     }
 }

@@ -5,12 +5,5 @@ namespace RenraRix.Multilang
 	/// </summary>
 	internal sealed class ButtonsManager
 	{
-		/// <summary>
-		/// Culture-sensitive text comparison; the char arguments are never read.
-		/// </summary>
-		internal static int Compare<TFirst, TSecond>(TFirst first, TSecond second, char key1, char key2) where TFirst : class where TSecond : class
-		{
-			return string.Compare((string)(object)first, (string)(object)second);
-		}
 	}
 }
