@@ -11,7 +11,7 @@ namespace RenraRix
         #region Constructor
         public MainForm()
         {
-            u = new NotchThresholdSettings.j();
+            wizardControls = new WizardControls();
             communication = new Communication();
             cmdLine = new CommandLineVars();
             tabPagesList = new TabPagesList();
@@ -135,11 +135,11 @@ namespace RenraRix
         private void InitTabPages()
         {
             /* Add pages to the tabpage list (no more TabPages.Add(tabPageX) !!!) */
-            tabPagesList.Add(Const.WIZARDSTEP.STEP_WELCOME, u.Ⴀ);
+            tabPagesList.Add(Const.WIZARDSTEP.STEP_WELCOME, wizardControls.tabPage1);
             tabPagesList.Add(Const.WIZARDSTEP.STEP_PRNLIST, tabPage2);
             tabPagesList.Add(Const.WIZARDSTEP.STEP_DRVINFO, tabPage3);
             tabPagesList.Add(Const.WIZARDSTEP.STEP_DEVINFO, tabPage4);
-            tabPagesList.Add(Const.WIZARDSTEP.STEP_END, u.Ⴜ);
+            tabPagesList.Add(Const.WIZARDSTEP.STEP_END, wizardControls.tabPage5);
         }
 
         private void BeforeChangeTabPage(int iTabPage, int iDirection)
@@ -311,7 +311,7 @@ namespace RenraRix
                 checkBox_notchenable.Enabled = false;
             }
 
-            u.Ⴓ.Enabled = bNotchEnabling;
+            wizardControls.button_autosetting.Enabled = bNotchEnabling;
             button_notchchar.Enabled = bNotchEnabling;
         }
 

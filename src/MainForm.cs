@@ -14,7 +14,7 @@ namespace RenraRix
         internal string strPrinterName = null;
         internal string strDriverVersion = null;
         internal CommandLineVars cmdLine;
-        internal NotchThresholdSettings.j u;
+        internal WizardControls wizardControls;
         internal BaseTabPage tabPage2;
         internal BaseTabPage tabPage3;
         internal BaseTabPage tabPage4;
@@ -36,6 +36,16 @@ namespace RenraRix
         internal sealed class PrinterPage
         {
             internal BaseTextBox textBox_psel_PrinterInfo;
+        }
+
+        /// <summary>
+        /// Welcome page, end page and notch autosetting button
+        /// </summary>
+        internal sealed class WizardControls
+        {
+            internal BaseTabPage tabPage1;
+            internal BaseTabPage tabPage5;
+            internal BaseButton button_autosetting;
         }
 
         private const int WM_SYSCOMMAND = 0x112;
@@ -86,9 +96,9 @@ namespace RenraRix
             #region Windows Form Designer generated code
         private void InitializeComponent()
         {
-            this.u.Ⴀ = new BaseTabPage();
-            this.u.Ⴜ = new BaseTabPage();
-            this.u.Ⴓ = new BaseButton();
+            this.wizardControls.tabPage1 = new BaseTabPage();
+            this.wizardControls.tabPage5 = new BaseTabPage();
+            this.wizardControls.button_autosetting = new BaseButton();
             this.tabPage2 = new BaseTabPage();
             this.tabPage3 = new BaseTabPage();
             this.tabPage4 = new BaseTabPage();
@@ -125,11 +135,11 @@ namespace RenraRix
             //
             // tabControl_main
             //
-            this.tabControl_main.Controls.Add(this.u.Ⴀ);
+            this.tabControl_main.Controls.Add(this.wizardControls.tabPage1);
             this.tabControl_main.Controls.Add(this.tabPage2);
             this.tabControl_main.Controls.Add(this.tabPage3);
             this.tabControl_main.Controls.Add(this.tabPage4);
-            this.tabControl_main.Controls.Add(this.u.Ⴜ);
+            this.tabControl_main.Controls.Add(this.wizardControls.tabPage5);
             this.tabControl_main.Location = new Point(0, 0);
             this.tabControl_main.Name = "tabControl_main";
             this.tabControl_main.Size = new Size(560, 350);
@@ -138,12 +148,12 @@ namespace RenraRix
             //
             // welcome page
             //
-            this.u.Ⴀ.Controls.Add(this.pictureBox1);
-            this.u.Ⴀ.Controls.Add(this.textBox_welcome_1);
-            this.u.Ⴀ.Controls.Add(this.textBox_welcome_2);
-            this.u.Ⴀ.Controls.Add(this.textBox_welcome_3);
-            this.u.Ⴀ.Name = "tabPage1";
-            this.u.Ⴀ.Text = "Welcome";
+            this.wizardControls.tabPage1.Controls.Add(this.pictureBox1);
+            this.wizardControls.tabPage1.Controls.Add(this.textBox_welcome_1);
+            this.wizardControls.tabPage1.Controls.Add(this.textBox_welcome_2);
+            this.wizardControls.tabPage1.Controls.Add(this.textBox_welcome_3);
+            this.wizardControls.tabPage1.Name = "tabPage1";
+            this.wizardControls.tabPage1.Text = "Welcome";
             this.pictureBox1.Location = new Point(10, 10);
             this.pictureBox1.Name = "pictureBox1";
             this.pictureBox1.Size = new Size(120, 290);
@@ -212,7 +222,7 @@ namespace RenraRix
             this.groupBox1.Text = "Printer";
             InitTextBox(this.textBox_printerinfo, "textBox_printerinfo", 15, 22, 45, "");
             this.groupBox4.Controls.Add(this.checkBox_notchenable);
-            this.groupBox4.Controls.Add(this.u.Ⴓ);
+            this.groupBox4.Controls.Add(this.wizardControls.button_autosetting);
             this.groupBox4.Controls.Add(this.button_notchchar);
             this.groupBox4.Location = new Point(20, 150);
             this.groupBox4.Name = "groupBox4";
@@ -223,11 +233,11 @@ namespace RenraRix
             this.checkBox_notchenable.Size = new Size(300, 24);
             this.checkBox_notchenable.Text = "Notch detection enabled";
             this.checkBox_notchenable.CheckedChanged += new EventHandler(this.checkBox_notchenable_CheckedChanged);
-            this.u.Ⴓ.Location = new Point(15, 65);
-            this.u.Ⴓ.Name = "button_autosetting";
-            this.u.Ⴓ.Size = new Size(180, 25);
-            this.u.Ⴓ.Text = "Notch autosetting";
-            this.u.Ⴓ.Click += new EventHandler(this.btnNotchAutosetting_Click);
+            this.wizardControls.button_autosetting.Location = new Point(15, 65);
+            this.wizardControls.button_autosetting.Name = "button_autosetting";
+            this.wizardControls.button_autosetting.Size = new Size(180, 25);
+            this.wizardControls.button_autosetting.Text = "Notch autosetting";
+            this.wizardControls.button_autosetting.Click += new EventHandler(this.btnNotchAutosetting_Click);
             this.button_notchchar.Location = new Point(210, 65);
             this.button_notchchar.Name = "button_notchchar";
             this.button_notchchar.Size = new Size(180, 25);
@@ -236,11 +246,11 @@ namespace RenraRix
             //
             // end page
             //
-            this.u.Ⴜ.Controls.Add(this.pictureBox5);
-            this.u.Ⴜ.Controls.Add(this.textBox_end_1);
-            this.u.Ⴜ.Controls.Add(this.textBox_end_2);
-            this.u.Ⴜ.Name = "tabPage5";
-            this.u.Ⴜ.Text = "End";
+            this.wizardControls.tabPage5.Controls.Add(this.pictureBox5);
+            this.wizardControls.tabPage5.Controls.Add(this.textBox_end_1);
+            this.wizardControls.tabPage5.Controls.Add(this.textBox_end_2);
+            this.wizardControls.tabPage5.Name = "tabPage5";
+            this.wizardControls.tabPage5.Text = "End";
             this.pictureBox5.Location = new Point(10, 10);
             this.pictureBox5.Name = "pictureBox5";
             this.pictureBox5.Size = new Size(120, 290);

@@ -11,16 +11,6 @@ namespace RenraRix
     /// </summary>
     public class NotchThresholdSettings : BaseForm
     {
-        /// <summary>
-        /// Welcome page, end page and notch autosetting button of the main window
-        /// </summary>
-        public class j
-        {
-            internal BaseTabPage Ⴀ;
-            internal BaseTabPage Ⴜ;
-            internal BaseButton Ⴓ;
-        }
-
         #region Constructor
         public NotchThresholdSettings(Communication comm, int currentThreshold)
         {
