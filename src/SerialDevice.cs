@@ -4,8 +4,8 @@ namespace RenraRix
 {
 	internal sealed class SerialDevice
 	{
-		private string ca;
-		private IntPtr cb;
+		private string _strSymbolicLink;
+		private IntPtr _hDevice;
 
 		static SerialDevice()
 		{
@@ -23,11 +23,11 @@ namespace RenraRix
 		{
 			get
 			{
-				return this.ca;
+				return this._strSymbolicLink;
 			}
 			set
 			{
-				this.ca = value;
+				this._strSymbolicLink = value;
 			}
 		}
 
@@ -35,11 +35,11 @@ namespace RenraRix
 		{
 			get
 			{
-				return this.cb;
+				return this._hDevice;
 			}
 			set
 			{
-				this.cb = value;
+				this._hDevice = value;
 			}
 		}
 
@@ -47,10 +47,10 @@ namespace RenraRix
 		/// Afterward both records hold the same handle value; a null argument throws
 		/// NullReferenceException.
 		/// </summary>
-		public void SetValues(SerialDevice usbdev)
+		public void SetValues(SerialDevice serialdev)
 		{
-			this.SymbolicLink = usbdev.SymbolicLink;
-			this.Hdevice = usbdev.Hdevice;
+			this.SymbolicLink = serialdev.SymbolicLink;
+			this.Hdevice = serialdev.Hdevice;
 		}
 	}
 }
