@@ -6,20 +6,19 @@ namespace RenraRix.Multilang
 {
 	public class BaseEnumAssoc<T> where T : struct
 	{
-		public Dictionary<T, string?> D { get; } = new Dictionary<T, string>();
+		public Dictionary<T, string?> Texts { get; } = new Dictionary<T, string>();
 
-		public Type E { get; }
+		public Type EnumType { get; }
 
 		public BaseEnumAssoc()
 		{
-			// Gets the type object for T from a boxed default value.
-			E = ((T?)(object)default(T)).GetType();
+			EnumType = typeof(T);
 			// The struct constraint still admits non-enum types, so check at runtime.
-			if (!E.IsEnum)
+			if (!EnumType.IsEnum)
 			{
 				throw new Exception("Passed type is not an enum");
 			}
-			TypeDescriptor.GetConverter(E).GetStandardValues().CopyTo((Array)Enum.GetValues(E), 0);
+			TypeDescriptor.GetConverter(EnumType).GetStandardValues().CopyTo(Enum.GetValues(EnumType), 0);
 		}
 	}
 }
