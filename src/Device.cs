@@ -114,19 +114,16 @@ namespace RenraRix
             if (Array.IndexOf(DeviceKpm300HSelectorUCS.PrinterID, iGSI) != -1
                 && bFeatures != null && bFeatures.Length >= 4 && (bFeatures[3] & 64) != 0)
             {
-                DeviceKpm300HSelectorUCS kpm300H = new DeviceKpm300HSelectorUCS(iGSI, strFwRelease, bFeatures, comm);
-                return kpm300H;
+                return new DeviceKpm300HSelectorUCS(iGSI, strFwRelease, bFeatures, comm);
             }
 
             else if (Array.IndexOf(DeviceTk302.PrinterID, iGSI) != -1)
             {
-                DeviceTk302 tk302 = new DeviceTk302(iGSI, strFwRelease, bFeatures, comm);
-                return tk302;
+                return new DeviceTk302(iGSI, strFwRelease, bFeatures, comm);
             }
             else if (Array.IndexOf(DeviceKpm180H.PrinterID, iGSI) != -1)
             {
-                DeviceKpm180H kpm180H = new DeviceKpm180H(iGSI, strFwRelease, bFeatures, comm);
-                return kpm180H;
+                return new DeviceKpm180H(iGSI, strFwRelease, bFeatures, comm);
             }
             // Null when the GSI matches no family, so callers must check before use.
             return null;

@@ -83,11 +83,11 @@ namespace RenraRix
             {
                 if (bcommand.Length != 4)
                 { return false; }	 //trama incompleta por error de comunicacion
-                if (bcommand[1] != (byte)'N')
+                if (bcommand[1] != 'N')
                 { return false; }
-                if (bcommand[2] != (byte)'e')
+                if (bcommand[2] != 'e')
                 { return false; }
-                if (bcommand[3] != (byte)'n')
+                if (bcommand[3] != 'n')
                 { return false; }
                 else
                 {
@@ -160,14 +160,14 @@ namespace RenraRix
                 // 0, which is also a valid threshold.
                 if (bcommand.Length != 4)
                 { return 0; }	 //trama incompleta por error de comunicacion
-                if (bcommand[1] != (byte)'N')
+                if (bcommand[1] != 'N')
                 { return 0; }
-                if (bcommand[2] != (byte)'t')
+                if (bcommand[2] != 't')
                 { return 0; }
-                if (bcommand[3] != (byte)'h')
+                if (bcommand[3] != 'h')
                 { return 0; }
                 else
-                { return bcommand[0] & (byte)15; }
+                { return bcommand[0] & 15; }
             }
             else
             { return 0; }

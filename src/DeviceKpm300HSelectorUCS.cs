@@ -132,7 +132,7 @@ namespace RenraRix
             Int64 i64_UsbStatus;
             i64_UsbStatus = communication.GetStatus();
             // When status bit 0x20 is clear, the selector is closed before auto-setting starts.
-            if((i64_UsbStatus & (long)0x20) != (long)0x20){
+            if((i64_UsbStatus & 0x20) != 0x20){
                 comPort.Write(Cmd_CommandCSelectorClose);
             }
 
@@ -149,7 +149,7 @@ namespace RenraRix
             i64_UsbStatus = communication.GetStatus();
             // When status bit 0x20 is clear, the selector is closed before characterization
             // starts.
-            if((i64_UsbStatus & (long)0x20) != (long)0x20){
+            if((i64_UsbStatus & 0x20) != 0x20){
                 comPort.Write(Cmd_CommandCSelectorClose);
             }
 

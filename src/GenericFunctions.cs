@@ -21,10 +21,8 @@ namespace RenraRix
         //Convert a multi line message into a formatted string
         public static string ConvertToMultiLines(string strINMessage)
         {
-            string strOUTMessage = "";
             //Replace each escaped new line
-            strOUTMessage = strINMessage.Replace("\\n", Environment.NewLine);
-            return strOUTMessage;
+            return strINMessage.Replace("\\n", Environment.NewLine);
         }
 
         //Equivalent on ToDescription #define
@@ -106,8 +104,7 @@ namespace RenraRix
             //extract a buffer from offset to offset+usSize            
             byte[] ResultBuffer = new byte[iSize];
             Array.Copy(bBuffer, iOffset, ResultBuffer, 0, iSize);
-            String strOut = ConvertBufferToLogString(ResultBuffer);
-            return strOut;
+            return ConvertBufferToLogString(ResultBuffer);
         }
 
         //Convert a buffer to a log string...
@@ -291,7 +288,7 @@ namespace RenraRix
             byte[] buffer2 = new byte[4];
             // A stream holding fewer than the 4 length bytes, or fewer data bytes than that
             // length, throws.
-            if (s.Read(buffer2, 0, (int)buffer2.Length) != buffer2.Length)
+            if (s.Read(buffer2, 0, buffer2.Length) != buffer2.Length)
             {
                 throw (new System.SystemException("Invalid name"));
             }
@@ -299,7 +296,7 @@ namespace RenraRix
             // x64 Windows machines this runs on.
             int length = BitConverter.ToInt32(buffer2, 0);
             byte[] buffer = new byte[length];
-            if (s.Read(buffer, 0, (int)buffer.Length) != buffer.Length)
+            if (s.Read(buffer, 0, buffer.Length) != buffer.Length)
             {
                 throw (new System.SystemException("Invalid length"));
             }

@@ -117,11 +117,11 @@ namespace RenraRix
 				// The wait dialog is closed on every path, including the early returns.
 				if (bError)
 				{
-					object strErrorReport = NewMessageBox.Show(Re6Cache.Current.GetTextElement("strErrorReport") /*"Сообщение об ошибке"*/, 
+					string strErrorReport = NewMessageBox.Show(Re6Cache.Current.GetTextElement("strErrorReport") /*"Сообщение об ошибке"*/, 
 					                         strErrorMessage);
 	
 					WaitForm.ShowNewWaitForm(this,
-					                         strErrorReport as string,
+					                         strErrorReport,
 					                         Re6Cache.Current.GetTextElement("strNotchAutoSettingCaption") /*"Калибровка меток"*/,
 					                         MessageBoxButtons.OK,
 					                         MessageBoxIcon.Question);
@@ -264,11 +264,11 @@ namespace RenraRix
 				//если возвращено сообщение об ошибке, то показываем его
 				if (bError)
 				{
-					object strErrorReport = NewMessageBox.Show(Re6Cache.Current.GetTextElement("strErrorReport") /*"Сообщение об ошибке"*/, 
+					string strErrorReport = NewMessageBox.Show(Re6Cache.Current.GetTextElement("strErrorReport") /*"Сообщение об ошибке"*/, 
 					                          strErrorMessage);
 	
 					WaitForm.ShowNewWaitForm(this,
-					                         strErrorReport as string,
+					                         strErrorReport,
 					                         Re6Cache.Current.GetTextElement("strNotchCharacterizationCaption") /*"Калибровка меток"*/,
 					                         MessageBoxButtons.OK,
 					                         MessageBoxIcon.Question);

@@ -13,7 +13,7 @@ namespace RenraRix.Multilang
 			// (1).
 			base.Controls.Add("AutoScaleMode", delegate (string? input)
 			{
-				((ContainerControl)target).AutoScaleMode = (((Enum.TryParse<AutoScaleMode>(input, out var result) && (int)result < 4) ? result : AutoScaleMode.None) & ~AutoScaleMode.Dpi);
+				target.AutoScaleMode = (((Enum.TryParse<AutoScaleMode>(input, out var result) && (int)result < 4) ? result : AutoScaleMode.None) & ~AutoScaleMode.Dpi);
 			});
 		}
 	}

@@ -124,7 +124,7 @@ namespace RenraRix.Multilang
 
             if (controlg != null)
             {
-                foreach (Control control in (Control[])controlg)
+                foreach (Control control in controlg)
                 {
                     // Only controls that implement ITranslatable are returned, even when their
                     // name matches.
@@ -245,7 +245,7 @@ namespace RenraRix.Multilang
                     // cast or a bad menu key drops only that control, and the other entries still
                     // apply.
                     if (foundControls != null && foundControls.Length > 0)
-                        foreach (Control foundControl in (Control[])foundControls)
+                        foreach (Control foundControl in foundControls)
                             try
                             {
                                 //templateName中使用大小写敏感的type名称。
@@ -359,7 +359,7 @@ namespace RenraRix.Multilang
         {
             Dictionary<string, string> list = new Dictionary<string, string>();
 
-            foreach (Control control in (Control[])controlArray)
+            foreach (Control control in controlArray)
             {
                 string item = control.Name;
                 try

@@ -14,8 +14,7 @@ namespace RenraRix.Properties
     {
       get
       {
-        Settings local = defaultInstance;
-        return local;
+        return defaultInstance;
       }
     }
 
