@@ -112,7 +112,7 @@ namespace RenraRix
             // (value 64) of feature byte 3 is set. Features shorter than 4 bytes or null skip it,
             // and the GSI falls through to the later lists. This check must stay first.
             if (Array.IndexOf(DeviceKpm300HSelectorUCS.PrinterID, iGSI) != -1
-                && bFeatures != null && bFeatures.Length >= 4 && (bFeatures[3] & 64) != 0)
+                && bFeatures != null && bFeatures.Length >= 4 && (bFeatures[3] & (int)Const.FEATURE.FEAT_MEC_SELECTOR) != 0)
             {
                 return new DeviceKpm300HSelectorUCS(iGSI, strFwRelease, bFeatures, comm);
             }

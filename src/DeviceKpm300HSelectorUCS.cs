@@ -111,9 +111,9 @@ namespace RenraRix
                 // The "on" value depends on the feature bytes: byte 6 bit 0x04 gives 1, otherwise
                 // byte 3 bit 0x80 gives 6, otherwise 3. PrinterFeatures must hold at least 7
                 // bytes.
-                if ((PrinterFeatures[6] & 0x04) != 0 )
+                if ((PrinterFeatures[6] & (int)Const.FEATURE.FEAT_GUIDE_KPM302) != 0 )
                     myCmd[5] = (byte)'\x01';
-                else if ((PrinterFeatures[3] & 0x80) != 0 )
+                else if ((PrinterFeatures[3] & (int)Const.FEATURE.FEAT_MEC_GUIDE6SENS) != 0 )
                     myCmd[5] = (byte)'\x06';
                 else
                     myCmd[5] = (byte)'\x03';		// On

@@ -105,11 +105,11 @@ namespace RenraRix
 			// 7 of byte 3.
 			if (bNotchStatus)
 			{
-				if ((PrinterFeatures[6] & 4) != 0)
+				if ((PrinterFeatures[6] & (int)Const.FEATURE.FEAT_GUIDE_KPM302) != 0)
 				{
 					command[5] = 1;
 				}
-				else if ((PrinterFeatures[3] & 128) != 0)
+				else if ((PrinterFeatures[3] & (int)Const.FEATURE.FEAT_MEC_GUIDE6SENS) != 0)
 				{
 					command[5] = 6;
 				}

@@ -63,7 +63,7 @@ namespace RenraRix
 						}
 
 						//Произошла ошибка печатающего устройства.
-						if ((lngStatus & (512 | 256)) != 0)
+						if ((lngStatus & (long)(Const.STATUS.NOCOVER | Const.STATUS.NOHEAD)) != 0)
 						{
 							// Bits 256 and 512 are shown as a device error. They are tested only
 							// after the busy bit, so a busy printer gets only the busy message.
@@ -190,7 +190,7 @@ namespace RenraRix
 						}
 
 						//Произошла ошибка печатающего устройства.
-						if ((lngStatus & (512 | 256)) != 0)
+						if ((lngStatus & (long)(Const.STATUS.NOCOVER | Const.STATUS.NOHEAD)) != 0)
 						{
 						    Action PrinterError = delegate()
 						    {
