@@ -46,7 +46,7 @@ namespace RenraRix
 		{			
 			// Any device and port left from an earlier open are dropped first, so a second call
 			// does not leave the old port open.
-			Log.Write(Log.MFNAMECLASS(), 3, Log.MSG_IN);
+			Log.Write(Log.MFNAMECLASS(), (int)Const.LogLevel.LOGLEVEL_INFO, Log.MSG_IN);
 
 			if (null != device)
 				device = null;
@@ -119,7 +119,7 @@ namespace RenraRix
 			this.strPrinterName = _strPrinterName;
 			this.strPortName = _strPortName;
 						
-			Log.Write(Log.MFNAMECLASS(), 3, Log.MSG_OUT_OK);
+			Log.Write(Log.MFNAMECLASS(), (int)Const.LogLevel.LOGLEVEL_INFO, Log.MSG_OUT_OK);
 		}
 
 		/// <summary>
@@ -128,7 +128,7 @@ namespace RenraRix
 		/// <returns>void</returns>
 		public void ClosePrinter()
 		{
-			Log.Write(Log.MFNAMECLASS(), 3, Log.MSG_IN);
+			Log.Write(Log.MFNAMECLASS(), (int)Const.LogLevel.LOGLEVEL_INFO, Log.MSG_IN);
 
 			if(null != device)
 				device = null;
@@ -142,7 +142,7 @@ namespace RenraRix
 			strPrinterName = string.Empty;
 			strPortName = string.Empty;
 
-			Log.Write(Log.MFNAMECLASS(), 3, Log.MSG_OUT_OK);
+			Log.Write(Log.MFNAMECLASS(), (int)Const.LogLevel.LOGLEVEL_INFO, Log.MSG_OUT_OK);
         }
 
         /// <summary>

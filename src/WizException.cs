@@ -47,19 +47,19 @@ namespace RenraRix
 		public WizException() {
 			 // Unlike the coded constructors, these log the exception object itself rather than
 			 // code and description.
-			 Log.Write(Log.MFNAMECLASS(), 3, this);
+			 Log.Write(Log.MFNAMECLASS(), (int)Const.LogLevel.LOGLEVEL_INFO, this);
 		}
 		
 		public WizException(string message) : base(message) {
 			strErrorDescription = "Undefined error";
 
-			Log.Write(Log.MFNAMECLASS(), 3, this);
+			Log.Write(Log.MFNAMECLASS(), (int)Const.LogLevel.LOGLEVEL_INFO, this);
 		}
 
 		public WizException(string message, Exception inner) : base(message, inner) {
 			strErrorDescription = "Undefined error";
 
-			Log.Write(Log.MFNAMECLASS(), 3, this);
+			Log.Write(Log.MFNAMECLASS(), (int)Const.LogLevel.LOGLEVEL_INFO, this);
 		}
 
 		public WizException(string message, Exception inner, WizError ceError) : base(message, inner)
