@@ -49,7 +49,7 @@ namespace RenraRix
         public override void ShowDeviceWarningMessages()
         {
             NewMessageBox msgbox;
-            // Shown only when CompareVersions returns a positive value for (MinRelease,
+            // Shown only when String.Compare returns a positive value for (MinRelease,
             // PrinterFwRelease).
             if (String.Compare(MinRelease,PrinterFwRelease) > 0)
             {
