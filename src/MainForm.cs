@@ -1,312 +1,436 @@
+using RenraRix.Multilang;
+
 using System;
 using System.Drawing;
-using System.IO;
-using System.Management;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using RenraRix.Multilang;
 
 namespace RenraRix
 {
     public partial class MainForm : BaseForm
     {
-        #region variables
-        internal string strPrinterName = null;
-        internal string strDriverVersion = null;
-        internal CommandLineVars cmdLine;
-        internal WizardControls wizardControls;
-        internal BaseTabPage tabPage2;
-        internal BaseTabPage tabPage3;
-        internal BaseTabPage tabPage4;
-        internal PrinterPage printerPage;
-        internal BaseTextBox textBox_printerinfo;
-        internal BaseButton button_psel_Refresh;
-        internal BaseButton button_printTP;
-        internal BaseComboBox cbAnsiCutMacro;
-        internal BaseComboBox cbUnicodeCutMacro;
-        internal BaseLabel labelDriverName;
-        internal BaseLabel labelPort;
-        internal BaseLabel labelDriverVersion;
-        internal BaseLabel labelModelName;
-        internal BaseLabel labelFwRelease;
-
-        /// <summary>
-        /// Controls of the printer information page
-        /// </summary>
-        internal sealed class PrinterPage
+        #region Constructor
+        public MainForm()
         {
-            internal BaseTextBox textBox_psel_PrinterInfo;
-        }
+            wizardControls = new WizardControls();
+            communication = new Communication();
+            cmdLine = new CommandLineVars();
+            tabPagesList = new TabPagesList();
 
-        /// <summary>
-        /// Welcome page, end page and notch autosetting button
-        /// </summary>
-        internal sealed class WizardControls
-        {
-            internal BaseTabPage tabPage1;
-            internal BaseTabPage tabPage5;
-            internal BaseButton button_autosetting;
-        }
+            strPrinterName = Ⴅ(null, 7, 887126415);
+            strDriverName = Ⴅ(null, 2, 887126410);
+            strPort = Ⴅ(null, 1, 887126409);
+            strDriverVersion = Ⴅ(null, 0, 887126408);
 
-        private const int WM_SYSCOMMAND = 0x112;
-        private const int MF_BYPOSITION = 0x400;
-        private const int _AboutSysMenuID = 1000;
+            thisForm = this;
 
-        [DllImport("user32.dll")]
-        private static extern IntPtr GetSystemMenu(IntPtr hWnd, bool bRevert);
+            ManagePrinters.OSManager.GetSystemVersion();
 
-        [DllImport("user32.dll")]
-        private static extern bool InsertMenu(IntPtr hMenu, int wPosition, int wFlags, int wIDNewItem, string lpNewItem);
-        #endregion
+            this.Text = Re6Cache.Current.GetTextElement(Ⴅ(null, 2, 887126862));
 
-        #region hidden strings
-        /// <summary>
-        /// The code hides its own strings behind this call. This stand-in decodes nothing: it
-        /// returns its key as decimal text.
-        /// </summary>
-        internal static string Ⴅ(object oArg, int iArg, int iKey)
-        {
-            return iKey.ToString();
+            InitializeComponent();
+
+            this.DoubleBuffered = true;
+
+            /* Initialize command line parameters of the current class */
+            ManageCommandLine.GestCommandLineParams(Environment.GetCommandLineArgs(), ref cmdLine);
+
+            /* Set log verbosity */
+            Log.BLogVerbosity = cmdLine.LogVerbosity;
+
+            /* Set form border style */
+            this.FormBorderStyle = FormBorderStyle.FixedSingle;
+            this.StartPosition = FormStartPosition.CenterScreen;
+
+            /* Initialize wizard pages */
+            InitTabPages();
+            ShowTabPage(this.iCurrentTabID);
         }
         #endregion
 
-        /// <summary>
-        /// The current directory becomes the folder of the executable
-        /// </summary>
-        private void SetWorkingDirToStartup()
+        #region Methods
+        private void DeinitEverything()
         {
-            Directory.SetCurrentDirectory(GenericFunctions.GetCurrentPath());
-        }
-
-        protected override void OnLoad(EventArgs e)
-        {
-            base.OnLoad(e);
-        }
-
-        void InitTxtEncoding()
-        {
-            cbAnsiCutMacro.Text = Properties.Resources.ANSI_CutMacro;
-            cbUnicodeCutMacro.Text = Properties.Resources.Unicode_CutMacro;
-        }
-
-        private void Form1_Load(object sender, EventArgs e)
-        {
-            InitTxtEncoding();
-        }
-            #region Windows Form Designer generated code
-        private void InitializeComponent()
-        {
-            this.wizardControls.tabPage1 = new BaseTabPage();
-            this.wizardControls.tabPage5 = new BaseTabPage();
-            this.wizardControls.button_autosetting = new BaseButton();
-            this.tabPage2 = new BaseTabPage();
-            this.tabPage3 = new BaseTabPage();
-            this.tabPage4 = new BaseTabPage();
-            this.printerPage = new PrinterPage();
-            this.printerPage.textBox_psel_PrinterInfo = new BaseTextBox();
-            this.tabControl_main = new BaseTabControl();
-            this.textBox_welcome_1 = new BaseTextBox();
-            this.textBox_welcome_2 = new BaseTextBox();
-            this.textBox_welcome_3 = new BaseTextBox();
-            this.pictureBox1 = new PictureBox();
-            this.textBox_psel_Title = new BaseTextBox();
-            this.comboBox_psel_Printers = new BaseComboBox();
-            this.button_psel_Refresh = new BaseButton();
-            this.textBox_pinfo_Title = new BaseTextBox();
-            this.groupBoxDriverP = new BaseGroupBox();
-            this.button_printerproperties = new BaseButton();
-            this.button_printTP = new BaseButton();
-            this.textBox_dinfo_Title = new BaseTextBox();
-            this.groupBox1 = new BaseGroupBox();
-            this.textBox_printerinfo = new BaseTextBox();
-            this.groupBox4 = new BaseGroupBox();
-            this.checkBox_notchenable = new BaseCheckBox();
-            this.button_notchchar = new BaseButton();
-            this.textBox_end_1 = new BaseTextBox();
-            this.textBox_end_2 = new BaseTextBox();
-            this.pictureBox5 = new PictureBox();
-            this.button_back = new BaseButton();
-            this.button_next = new BaseButton();
-            this.button_cancel = new BaseButton();
-            this.cbAnsiCutMacro = new BaseComboBox();
-            this.cbUnicodeCutMacro = new BaseComboBox();
-            this.tabControl_main.SuspendLayout();
-            this.SuspendLayout();
-            //
-            // tabControl_main
-            //
-            this.tabControl_main.Controls.Add(this.wizardControls.tabPage1);
-            this.tabControl_main.Controls.Add(this.tabPage2);
-            this.tabControl_main.Controls.Add(this.tabPage3);
-            this.tabControl_main.Controls.Add(this.tabPage4);
-            this.tabControl_main.Controls.Add(this.wizardControls.tabPage5);
-            this.tabControl_main.Location = new Point(0, 0);
-            this.tabControl_main.Name = "tabControl_main";
-            this.tabControl_main.Size = new Size(560, 350);
-            // Under Mono a region clips the drawing but not the clicks: a page is selected only as ShowTabPage selects it
-            this.tabControl_main.Selecting += (sender, e) => e.Cancel = e.TabPageIndex != this.iCurrentTabID;
-            //
-            // welcome page
-            //
-            this.wizardControls.tabPage1.Controls.Add(this.pictureBox1);
-            this.wizardControls.tabPage1.Controls.Add(this.textBox_welcome_1);
-            this.wizardControls.tabPage1.Controls.Add(this.textBox_welcome_2);
-            this.wizardControls.tabPage1.Controls.Add(this.textBox_welcome_3);
-            this.wizardControls.tabPage1.Name = "tabPage1";
-            this.wizardControls.tabPage1.Text = "Welcome";
-            this.pictureBox1.Location = new Point(10, 10);
-            this.pictureBox1.Name = "pictureBox1";
-            this.pictureBox1.Size = new Size(120, 290);
-            InitTextBox(this.textBox_welcome_1, "textBox_welcome_1", 140, 20, 40, "Welcome to the notch sensor configuration wizard");
-            this.textBox_welcome_1.Font = new Font(this.Font, FontStyle.Bold);
-            InitTextBox(this.textBox_welcome_2, "textBox_welcome_2", 140, 70, 80, "This wizard configures the label notch sensor of a ticket printer connected to a COM or USB port.");
-            InitTextBox(this.textBox_welcome_3, "textBox_welcome_3", 140, 260, 40, "Click Next to continue.");
-            //
-            // printer list page
-            //
-            this.tabPage2.Controls.Add(this.textBox_psel_Title);
-            this.tabPage2.Controls.Add(this.comboBox_psel_Printers);
-            this.tabPage2.Controls.Add(this.button_psel_Refresh);
-            this.tabPage2.Name = "tabPage2";
-            this.tabPage2.Text = "Printers";
-            InitTextBox(this.textBox_psel_Title, "textBox_psel_Title", 20, 20, 40, "Select the printer to configure. The list holds the installed printers that this wizard supports.");
-            this.comboBox_psel_Printers.DropDownStyle = ComboBoxStyle.DropDownList;
-            this.comboBox_psel_Printers.Location = new Point(20, 80);
-            this.comboBox_psel_Printers.Name = "comboBox_psel_Printers";
-            this.comboBox_psel_Printers.Size = new Size(400, 21);
-            this.button_psel_Refresh.Location = new Point(430, 78);
-            this.button_psel_Refresh.Name = "button_psel_Refresh";
-            this.button_psel_Refresh.Size = new Size(100, 25);
-            this.button_psel_Refresh.Text = "Refresh";
-            this.button_psel_Refresh.Click += new EventHandler(this.button_psel_Refresh_Click);
-            //
-            // driver information page
-            //
-            this.tabPage3.Controls.Add(this.textBox_pinfo_Title);
-            this.tabPage3.Controls.Add(this.printerPage.textBox_psel_PrinterInfo);
-            this.tabPage3.Controls.Add(this.groupBoxDriverP);
-            this.tabPage3.Name = "tabPage3";
-            this.tabPage3.Text = "Driver";
-            InitTextBox(this.textBox_pinfo_Title, "textBox_pinfo_Title", 20, 20, 30, "Printer and driver information");
-            InitTextBox(this.printerPage.textBox_psel_PrinterInfo, "textBox_psel_PrinterInfo", 20, 60, 90, "");
-            this.printerPage.textBox_psel_PrinterInfo.BorderStyle = BorderStyle.FixedSingle;
-            this.groupBoxDriverP.Controls.Add(this.button_printerproperties);
-            this.groupBoxDriverP.Controls.Add(this.button_printTP);
-            this.groupBoxDriverP.Location = new Point(20, 170);
-            this.groupBoxDriverP.Name = "groupBoxDriverP";
-            this.groupBoxDriverP.Size = new Size(510, 70);
-            this.groupBoxDriverP.Text = "Driver";
-            this.button_printerproperties.Location = new Point(15, 28);
-            this.button_printerproperties.Name = "button_printerproperties";
-            this.button_printerproperties.Size = new Size(180, 25);
-            this.button_printerproperties.Text = "Printer properties";
-            this.button_printerproperties.Click += new EventHandler(this.button_printerproperties_Click);
-            this.button_printTP.Location = new Point(210, 28);
-            this.button_printTP.Name = "button_printTP";
-            this.button_printTP.Size = new Size(180, 25);
-            this.button_printTP.Text = "Print test page";
-            this.button_printTP.Click += new EventHandler(this.button_printTP_Click);
-            //
-            // device information page
-            //
-            this.tabPage4.Controls.Add(this.textBox_dinfo_Title);
-            this.tabPage4.Controls.Add(this.groupBox1);
-            this.tabPage4.Controls.Add(this.groupBox4);
-            this.tabPage4.Name = "tabPage4";
-            this.tabPage4.Text = "Device";
-            InitTextBox(this.textBox_dinfo_Title, "textBox_dinfo_Title", 20, 20, 30, "Device information and notch sensor");
-            this.groupBox1.Controls.Add(this.textBox_printerinfo);
-            this.groupBox1.Location = new Point(20, 55);
-            this.groupBox1.Name = "groupBox1";
-            this.groupBox1.Size = new Size(510, 80);
-            this.groupBox1.Text = "Printer";
-            InitTextBox(this.textBox_printerinfo, "textBox_printerinfo", 15, 22, 45, "");
-            this.groupBox4.Controls.Add(this.checkBox_notchenable);
-            this.groupBox4.Controls.Add(this.wizardControls.button_autosetting);
-            this.groupBox4.Controls.Add(this.button_notchchar);
-            this.groupBox4.Location = new Point(20, 150);
-            this.groupBox4.Name = "groupBox4";
-            this.groupBox4.Size = new Size(510, 110);
-            this.groupBox4.Text = "Notch sensor";
-            this.checkBox_notchenable.Location = new Point(15, 25);
-            this.checkBox_notchenable.Name = "checkBox_notchenable";
-            this.checkBox_notchenable.Size = new Size(300, 24);
-            this.checkBox_notchenable.Text = "Notch detection enabled";
-            this.checkBox_notchenable.CheckedChanged += new EventHandler(this.checkBox_notchenable_CheckedChanged);
-            this.wizardControls.button_autosetting.Location = new Point(15, 65);
-            this.wizardControls.button_autosetting.Name = "button_autosetting";
-            this.wizardControls.button_autosetting.Size = new Size(180, 25);
-            this.wizardControls.button_autosetting.Text = "Notch autosetting";
-            this.wizardControls.button_autosetting.Click += new EventHandler(this.btnNotchAutosetting_Click);
-            this.button_notchchar.Location = new Point(210, 65);
-            this.button_notchchar.Name = "button_notchchar";
-            this.button_notchchar.Size = new Size(180, 25);
-            this.button_notchchar.Text = "Notch characterization";
-            this.button_notchchar.Click += new EventHandler(this.btnNotchCharacterization_Click);
-            //
-            // end page
-            //
-            this.wizardControls.tabPage5.Controls.Add(this.pictureBox5);
-            this.wizardControls.tabPage5.Controls.Add(this.textBox_end_1);
-            this.wizardControls.tabPage5.Controls.Add(this.textBox_end_2);
-            this.wizardControls.tabPage5.Name = "tabPage5";
-            this.wizardControls.tabPage5.Text = "End";
-            this.pictureBox5.Location = new Point(10, 10);
-            this.pictureBox5.Name = "pictureBox5";
-            this.pictureBox5.Size = new Size(120, 290);
-            InitTextBox(this.textBox_end_1, "textBox_end_1", 140, 20, 40, "The notch sensor settings have been written to the printer.");
-            this.textBox_end_1.Font = new Font(this.Font, FontStyle.Bold);
-            InitTextBox(this.textBox_end_2, "textBox_end_2", 140, 70, 60, "Click the button below to close the wizard.");
-            //
-            // buttons
-            //
-            this.button_back.Location = new Point(280, 362);
-            this.button_back.Name = "button_back";
-            this.button_back.Size = new Size(85, 25);
-            this.button_back.Text = "< Back";
-            this.button_back.Click += new EventHandler(this.button_back_Click);
-            this.button_next.Location = new Point(370, 362);
-            this.button_next.Name = "button_next";
-            this.button_next.Size = new Size(85, 25);
-            this.button_next.Text = "Next >";
-            this.button_next.Click += new EventHandler(this.button_next_Click);
-            this.button_cancel.Location = new Point(465, 362);
-            this.button_cancel.Name = "button_cancel";
-            this.button_cancel.Size = new Size(85, 25);
-            this.button_cancel.Text = "Cancel";
-            this.button_cancel.Click += new EventHandler(this.button_cancel_Click);
-            //
-            // MainForm
-            //
-            this.ClientSize = new Size(560, 400);
-            this.Controls.Add(this.tabControl_main);
-            this.Controls.Add(this.button_back);
-            this.Controls.Add(this.button_next);
-            this.Controls.Add(this.button_cancel);
-            this.MaximizeBox = false;
-            this.Name = "MainForm";
-            this.Load += new EventHandler(this.MainForm_Load);
-            this.Load += new EventHandler(this.Form1_Load);
-            this.Resize += new EventHandler(this.MainForm_Resize);
-            this.tabControl_main.ResumeLayout(false);
-            this.ResumeLayout(false);
-            // Under Mono the pages are laid out only once the tab control has a window: the first ShowTabPage needs it
-            _ = this.tabControl_main.Handle;
-        }
-
-        /// <summary>
-        /// Read-only text shown on a page
-        /// </summary>
-        private static void InitTextBox(BaseTextBox textBox, string strName, int iLeft, int iTop, int iHeight, string strText)
-        {
-            textBox.BorderStyle = BorderStyle.None;
-            textBox.Location = new Point(iLeft, iTop);
-            textBox.Multiline = true;
-            textBox.Name = strName;
-            textBox.ReadOnly = true;
-            textBox.Size = new Size(530 - iLeft, iHeight);
-            textBox.Text = strText;
         }
         #endregion
+
+        #region Events
+        private void MainForm_Resize(object sender, EventArgs e)
+        {
+            this.Invalidate();
+        }
+
+        private void MainForm_Load(object sender, EventArgs e)
+        {
+            IntPtr intPtr = GetSystemMenu(Handle, false);
+            InsertMenu(intPtr, 5, 0xc00, 0, string.Empty);
+            InsertMenu(intPtr, 6, MF_BYPOSITION, _AboutSysMenuID, Ⴅ(null, 2, 887126876));
+        }
+
+        protected override void WndProc(ref Message m)
+        {
+            if (m.Msg == WM_SYSCOMMAND)
+            {
+                int selection = (int)m.WParam;
+                if (selection == _AboutSysMenuID)
+                {
+                    using (Form about = new AboutBox())
+                        about.ShowDialog();
+                }
+            }
+
+            base.WndProc(ref m);
+        }
+
+        private void button_next_Click(object sender, EventArgs e)
+        {
+            /* If this page is the last, we have finished, exit the application */
+            if (tabPagesList.IsTheLast(tabCurrent.TabPageID) == true)
+            {
+                DeinitEverything();
+
+                /* Exit application */
+                this.Hide();
+                this.Close();
+
+                return;
+            }
+
+            /* Before presenting the next page, some things need to be done. The function takes
+             * care of this */
+            BeforeChangeTabPage(iCurrentTabID, Const.STEP_NEXT);
+
+            /* Increment and present */
+            iCurrentTabID += Const.STEP_NEXT;
+
+            ShowTabPage(iCurrentTabID);
+        }
+
+        private void button_back_Click(object sender, EventArgs e)
+        {
+            /* Before presenting the next page, some things need to be done. The function takes
+             * care of this */
+            BeforeChangeTabPage(iCurrentTabID, Const.STEP_PREV);
+
+            /* Increment and present */
+            iCurrentTabID += Const.STEP_PREV;
+
+            ShowTabPage(iCurrentTabID);
+        }
+
+        private void button_cancel_Click(object sender, EventArgs e)
+        {
+            /* Ask for confirmation */
+            DialogResult dlgResult = MessageBox.Show(this, Re6Cache.Current.GetTextElement(Properties.Resources.Ⴈ(1447734294, 4, 10)), Re6Cache.Current.GetTextElement(Ⴅ(null, 8, 887126852)), MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+
+            if (dlgResult == System.Windows.Forms.DialogResult.Yes)
+            {
+                DeinitEverything();
+                this.Hide();
+                Close();
+            }
+        }
+        #endregion
+
+        #region Custom Methods
+        private void InitTabPages()
+        {
+            /* Add pages to the tabpage list (no more TabPages.Add(tabPageX) !!!) */
+            tabPagesList.Add(Const.WIZARDSTEP.STEP_WELCOME, wizardControls.tabPage1);
+            tabPagesList.Add(Const.WIZARDSTEP.STEP_PRNLIST, tabPage2);
+            tabPagesList.Add(Const.WIZARDSTEP.STEP_DRVINFO, tabPage3);
+            tabPagesList.Add(Const.WIZARDSTEP.STEP_DEVINFO, tabPage4);
+            tabPagesList.Add(Const.WIZARDSTEP.STEP_END, wizardControls.tabPage5);
+        }
+
+        private void BeforeChangeTabPage(int iTabPage, int iDirection)
+        {
+            switch (tabCurrent.TabPageID)
+            {
+                case (int)Const.WIZARDSTEP.STEP_DEVINFO:
+                    if (iDirection == Const.STEP_NEXT)
+                    {
+                        communication.OpenPrinter(strPrinterName, strPort);
+                        communication.SetNotchCurrentStatus(checkBox_notchenable.Checked);
+                        communication.SettingsBeforeEnd();
+                        communication.ClosePrinter();
+                    }
+                    break;
+            }
+        }
+
+        private void ShowTabPage(int iTabPage)
+        {
+            /* Frame */
+            tabCurrent = tabPagesList.GetTabPos(iTabPage);
+            tabControl_main.SelectedIndex = iTabPage;
+            tabControl_main.Region = new Region(new RectangleF(tabCurrent.TabPageObj.Left + 4, tabCurrent.TabPageObj.Top + 4, tabCurrent.TabPageObj.Width - 8, tabCurrent.TabPageObj.Height - 8));
+
+            if (tabPagesList.IsTheFirst(tabCurrent.TabPageID) == true)
+            {
+                button_back.Enabled = false;
+            }
+            else
+            {
+                button_back.Enabled = true;
+            }
+
+            if (tabPagesList.IsTheLast(tabCurrent.TabPageID) == true)
+            {
+                button_next.Enabled = true;
+                button_back.Enabled = false;
+                button_cancel.Enabled = false;
+                button_next.Text = Re6Cache.Current.GetTextElement(ComPortUsb.Ⴃ(1086366065, 0, 4));
+            }
+            else
+            {
+                button_next.Enabled = true;
+            }
+
+            switch (tabCurrent.TabPageID)
+            {
+                case (int)Const.WIZARDSTEP.STEP_PRNLIST:
+                    button_psel_Refresh_Click(null, null);
+                    break;
+                case (int)Const.WIZARDSTEP.STEP_DRVINFO:
+                    strPrinterName = comboBox_psel_Printers.SelectedItem.ToString();
+                    InitSelPrinterName();
+                    break;
+                case (int)Const.WIZARDSTEP.STEP_DEVINFO:
+                    SettingParameters();
+                    break;
+            }
+        }
+
+        #region Printer Selection Page
+        private void button_psel_Refresh_Click(object sender, System.EventArgs e)
+        {
+            combo_psel_Printers_Filling();
+        }
+        #endregion
+
+        #region Printer Information Page
+        private void RefreshDriverInfo()
+        {
+            /* Printer name */
+            strPrinterName = comboBox_psel_Printers.SelectedItem.ToString();
+
+            strDriverName = Ⴅ(null, 0, 887126408);
+            strPort = Ⴅ(null, 6, 887126414);
+            strDriverVersion = Ⴅ(null, 5, 887126413);
+
+            /* Now create a wait form while querying the printer driver in background */
+            WaitOperation wo = new WaitOperation();
+            System.ComponentModel.BackgroundWorker bw = new System.ComponentModel.BackgroundWorker();
+            bw.DoWork += delegate(object snd, System.ComponentModel.DoWorkEventArgs ea)
+            {
+                ManagePrinters.GetPrinterDriverInfo(strPrinterName, ref strDriverName, ref strPort, ref strDriverVersion);
+            };
+
+            bw.RunWorkerCompleted += delegate(object snd, System.ComponentModel.RunWorkerCompletedEventArgs ea)
+            {
+                wo.CloseDialog();
+                wo.DisposeDialog();
+
+                if (ea.Error != null) { WaitForm.ShowNewWaitForm(this, ea.Error.Message, Re6Cache.Current.GetTextElement("Error!"), MessageBoxButtons.OK, MessageBoxIcon.Question); return; }
+
+                labelDriverName.Text = strDriverName;
+                labelPort.Text = strPort;
+                labelDriverVersion.Text = strDriverVersion;
+            };
+
+            bw.RunWorkerAsync();
+
+            wo.Show(this);
+        }
+        #endregion
+
+        #region Device Information Page
+        private void RefreshDeviceInfo()
+        {
+            bool bError = false;
+            string strErrorMessage = Ⴅ(null, 4, 887126412);
+            string strModelName = Ⴅ(null, 4, 887126412);
+            string strPrinterFwRelease = Ⴅ(null, 7, 887126415);
+            Nullable<bool> bNotchStatus = null;
+
+            WaitOperation wo = new WaitOperation();
+            System.ComponentModel.BackgroundWorker bw = new System.ComponentModel.BackgroundWorker();
+
+            bw.DoWork += delegate(object snd, System.ComponentModel.DoWorkEventArgs ea)
+            {
+                try
+                {
+                    ManagePrinters.GetDeviceInformation(ref strModelName, ref strPrinterFwRelease, ref bNotchStatus);
+                }
+                catch (System.Exception exc)
+                {
+                    bError = true;
+                    strErrorMessage = exc.Message;
+                }
+            };
+
+            bw.RunWorkerCompleted += delegate
+            {
+                wo.CloseDialog();
+                wo.DisposeDialog();
+
+                if (bError == true) { WaitForm.ShowNewWaitForm(this, strErrorMessage, Re6Cache.Current.GetTextElement("Error!"), MessageBoxButtons.OK, MessageBoxIcon.Question); return; }
+
+                labelModelName.Text = strModelName;
+                labelFwRelease.Text = strPrinterFwRelease;
+
+                /* Set notch values */
+                SetNotchValues(bNotchStatus);
+            };
+
+            bw.RunWorkerAsync();
+
+            wo.Show(this);
+        }
+
+        private void SetNotchValues(Nullable<bool> bValue)
+        {
+            bool bNotchEnabling = true;
+            if (bValue != null)
+            {
+                if ((bool)bValue)
+                {
+                    checkBox_notchenable.Enabled = true;
+                    checkBox_notchenable.Checked = true;
+                }
+                else
+                {
+                    checkBox_notchenable.Enabled = true;
+                    checkBox_notchenable.Checked = false;
+                    bNotchEnabling = false;
+                }
+            }
+            else
+            {
+                bNotchEnabling = false;
+                checkBox_notchenable.Enabled = false;
+            }
+
+            wizardControls.button_autosetting.Enabled = bNotchEnabling;
+            button_notchchar.Enabled = bNotchEnabling;
+        }
+
+        private void button_printerproperties_Click(object sender, System.EventArgs eargs)
+        {
+            /* Create a wait form while running the printer properties dialog in the backgroud */
+            WaitOperation wo = new WaitOperation();
+            System.ComponentModel.BackgroundWorker bw = new System.ComponentModel.BackgroundWorker();
+
+            string strErrorMessage = Ⴅ(null, 2, 887126410);
+
+            bw.DoWork += delegate(object snd, System.ComponentModel.DoWorkEventArgs ea)
+            {
+                GenericFunctions.RunPrinterPropertiesDialog(strPrinterName);
+            };
+
+            bw.RunWorkerCompleted += delegate(object snd, System.ComponentModel.RunWorkerCompletedEventArgs ea)
+            {
+                wo.CloseDialog();
+                wo.DisposeDialog();
+
+                if (ea.Error != null) { WaitForm.ShowNewWaitForm(this, ea.Error.Message, Re6Cache.Current.GetTextElement("Error!"), MessageBoxButtons.OK, MessageBoxIcon.Question); }
+            };
+
+            bw.RunWorkerAsync();
+
+            wo.Show(this);
+        }
+
+        private void button_printTP_Click(object sender, System.EventArgs eargs)
+        {
+            ManagePrinters.PrintImageToRollPage(strPrinterName, Properties.Resources.printtest);
+        }
+
+        private void button_notchchar_Click(object sender, System.EventArgs eargs)
+        {
+            bool bError = false;
+            string strErrorMessage = Ⴅ(null, 7, 887126415);
+ 
+            /* Create a wait form while running the noth test in the backgroud */
+            WaitOperation wo = new WaitOperation();
+            System.ComponentModel.BackgroundWorker bw = new System.ComponentModel.BackgroundWorker();
+
+            bw.DoWork += delegate(object snd, System.ComponentModel.DoWorkEventArgs ea)
+            {
+                try
+                {
+                    Log.LOGMSG("NotchThresholdSettings.button_notchchar_Click", Const.LogLevel.LOGLEVEL_INFO, "Deactivating notch detection and performing the notch test");
+                    communication.OpenPrinter(strPrinterName, strPort);
+                    communication.SetNotchCurrentStatus(false);
+                    communication.NotchCharacterization();
+                    communication.ClosePrinter();
+                }
+                catch (Exception exc)
+                {
+                    communication.ClosePrinter();
+                    bError = true;
+                    strErrorMessage = exc.Message;
+                }
+            };
+
+            bw.RunWorkerCompleted += delegate
+            {
+                wo.CloseDialog();
+                wo.DisposeDialog();
+
+                if (bError == true) { WaitForm.ShowNewWaitForm(this, strErrorMessage, Re6Cache.Current.GetTextElement("Error!"), MessageBoxButtons.OK, MessageBoxIcon.Question); }
+            };
+
+            bw.RunWorkerAsync();
+
+            wo.Show(this);
+        }
+        #endregion
+
+#region Events
+        private void button_autosetting_Click(object sender, EventArgs eargs)
+        {
+            /* Create a wait form while running the notch autosetting in the backgroud */
+            WaitOperation wo = new WaitOperation();
+            System.ComponentModel.BackgroundWorker bw = new System.ComponentModel.BackgroundWorker();
+            bool bError = false;
+            string strErrorMessage = Ⴅ(null, 5, 887126413);
+
+            bw.DoWork += delegate(object snd, System.ComponentModel.DoWorkEventArgs ea)
+            {
+                try
+                {
+                    communication.OpenPrinter(strPrinterName, strPort);
+                    communication.SetNotchCurrentStatus(false);
+                    communication.NotchAutosetting();
+                    communication.ClosePrinter();
+                }
+                catch (Exception exc)
+                {
+                    communication.ClosePrinter();
+                    bError = true;
+                    strErrorMessage = exc.Message;
+                }
+            };
+
+            bw.RunWorkerCompleted += delegate
+            {
+                wo.CloseDialog();
+                wo.DisposeDialog();
+
+                if (bError == true) { WaitForm.ShowNewWaitForm(this, strErrorMessage, Re6Cache.Current.GetTextElement("Error!"), MessageBoxButtons.OK, MessageBoxIcon.Question); }
+            };
+
+            bw.RunWorkerAsync();
+
+            wo.Show(this);
+        }
+
+        private void checkBox_notchenable_CheckedChanged(object sender, EventArgs e)
+        {
+            SetNotchValues(checkBox_notchenable.Checked);
+        }
+#endregion
+#endregion
     }
 }
