@@ -2,7 +2,7 @@ using System.Windows.Forms;
 
 namespace RenraRix.Multilang
 {
-	public partial class BaseCheckBox : CheckBox, ITranslatable
+	public class BaseCheckBox : CheckBox, ITranslatable
 	{
 		public BaseCheckBox()
 		{

@@ -2,7 +2,7 @@ using System.Windows.Forms;
 
 namespace RenraRix.Multilang
 {
-    public partial class BaseComboBox : ComboBox, ITranslatable
+    public class BaseComboBox : ComboBox, ITranslatable
     {
         private bool translatable;
 

@@ -6,7 +6,7 @@ namespace RenraRix.Multilang
     /// <summary>
     /// Group box whose texts are translated unless Translatable is set false.
     /// </summary>
-    public partial class BaseGroupBox : GroupBox, ITranslatable
+    public class BaseGroupBox : GroupBox, ITranslatable
     {
         private Boolean translatable = true;
 

@@ -2,7 +2,7 @@ using System.Windows.Forms;
 
 namespace RenraRix.Multilang
 {
-	public partial class BaseLabel : Label, ITranslatable
+	public class BaseLabel : Label, ITranslatable
 	{
 		public BaseLabel()
 		{

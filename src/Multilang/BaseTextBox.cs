@@ -12,7 +12,7 @@ namespace RenraRix.Multilang
     ///     In order to automatically manage your locals settings
     ///     This TextBox must be  used  instead of inherited  Standard Control
     /// </summary>
-    public partial class BaseTextBox : TextBox, ITranslatable
+    public class BaseTextBox : TextBox, ITranslatable
     {
         // Hide caret wrapper
         [DllImport("user32.dll")]
